@@ -34,6 +34,9 @@ public class CameraController : MonoBehaviour
 
     void Update()
     {
+        MouseScrollWheel();
+        CameraMove();
+        FingerMove();
     }
 
     /// <summary>

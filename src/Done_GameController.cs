@@ -839,7 +839,7 @@ public class Done_GameController : MonoBehaviour
                 StopCoroutine(existCoroutine);
                 existCoroutine = null;
 
-                for (var a = 0; a < canvas.transform.childCount; a++)
+                for (var a = canvas.transform.childCount - 1; a >= 0; a--)
                 {
                     GameObject temp = canvas.transform.GetChild(a).gameObject;
                     if (PoolManager.Pools["star"].IsSpawned(temp.transform))
@@ -915,7 +915,7 @@ public class Done_GameController : MonoBehaviour
 
         DestoryExtraSkillObj();
         wallCanMove = false;
-        for (var a = 0; a < canvas.transform.childCount; a++)
+        for (var a = canvas.transform.childCount - 1; a >= 0; a--)
         {
             GameObject temp = canvas.transform.GetChild(a).gameObject;
             if (PoolManager.Pools["star"].IsSpawned(temp.transform))
@@ -2316,7 +2316,7 @@ public class Done_GameController : MonoBehaviour
 
         DestoryExtraSkillObj();
         wallCanMove = false;
-        for (var a = 0; a < canvas.transform.childCount; a++)
+        for (var a = canvas.transform.childCount - 1; a >= 0; a--)
         {
             GameObject temp = canvas.transform.GetChild(a).gameObject;
             if (PoolManager.Pools["star"].IsSpawned(temp.transform))

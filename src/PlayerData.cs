@@ -32,7 +32,7 @@ public class PlayerData
     /// <summary>
     /// 紀錄當前的最大HPValue
     /// </summary>
-    private int _currentMaxShipHpValue;
+    private int _currentMaxShipHpValue = ConstantManager.currentMaxShipHpValue;
     /// <summary>
     /// dictionary for all kind of shield item
     /// </summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -41,6 +42,34 @@ public class ShieldItem
     /// 盾牌的索引
     /// </summary>
     private int shieldIndex;
+    /// <summary>
+    /// 盾牌的數量
+    /// </summary>
+    private int shieldNumber;
+    /// <summary>
+    /// 解鎖條件
+    /// </summary>
+    private uint unlock;
+    /// <summary>
+    /// 盾牌的初始技能ID
+    /// </summary>
+    private string oriSkill;
+    /// <summary>
+    /// 盾牌的技能列表
+    /// </summary>
+    private List<ShieldSkillItem> shieldSkillItems;
+    /// <summary>
+    /// 當前隨機出的技能列表
+    /// </summary>
+    private List<ShieldSkillItem> currentRandomSkillItems;
+    /// <summary>
+    /// 盾牌的Icon
+    /// </summary>
+    private string shieldIcon;
+    /// <summary>
+    /// 是否已經隨機過技能
+    /// </summary>
+    private bool randomSheildTag;
     /// <summary>
     /// 盾牌ID
     /// </summary>
@@ -86,4 +115,35 @@ public class ShieldItem
     /// </summary>
     /// <value>The index of the shield.</value>
     public int ShieldIndex { get { return shieldIndex; } set { shieldIndex = value; } }
+    /// <summary>
+    /// 盾牌的技能列表
+    /// </summary>
+    /// <value>The shield skill items.</value>
+    public List<ShieldSkillItem> ShieldSkillItems { get { return shieldSkillItems; } set { shieldSkillItems = value; } }
+    /// <summary>
+    /// 當前隨機出的技能列表
+    /// </summary>
+    /// <value>The current random skill items.</value>
+    public List<ShieldSkillItem> CurrentRandomSkillItems { get { return currentRandomSkillItems; } set { currentRandomSkillItems = value; } }
+    /// <summary>
+    /// 是否已經隨機過技能
+    /// </summary>
+    /// <value><c>true</c> if random sheild tag; otherwise, <c>false</c>.</value>
+    public bool RandomSheildTag { get { return randomSheildTag; } set { randomSheildTag = value; } }
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="T:ShieldItem"/> class.
+    /// </summary>
+    public ShieldItem(int shieldId, string shieldName, string shieldDesc, int shieldNumber, uint unlock, string oriSkill, List<ShieldSkillItem> shieldSkillItems, string shieldIcon, bool randomSheildTag)
+    {
+        this.shieldId = shieldId;
+        this.shieldName = shieldName;
+        this.shieldDesc = shieldDesc;
+        this.shieldNumber = shieldNumber;
+        this.unlock = unlock;
+        this.oriSkill = oriSkill;
+        this.shieldSkillItems = shieldSkillItems;
+        this.shieldIcon = shieldIcon;
+        this.randomSheildTag = randomSheildTag;
+    }
 }

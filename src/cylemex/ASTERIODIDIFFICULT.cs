@@ -62,6 +62,19 @@ namespace cylemex {
       => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
   }
 
+  [global::ProtoBuf.ProtoContract(Name=@"ASTERIODIDIFFICULT_ARRAY")]
+  [global::System.Serializable]
+  public class ASTERIODIDIFFICULT_ARRAY : global::ProtoBuf.IExtensible {
+    private readonly global::System.Collections.Generic.List<ASTERIODIDIFFICULT> _items = new global::System.Collections.Generic.List<ASTERIODIDIFFICULT>();
+    [global::ProtoBuf.ProtoMember(1, Name=@"items", DataFormat = global::ProtoBuf.DataFormat.Default)]
+    public global::System.Collections.Generic.List<ASTERIODIDIFFICULT> items {
+      get {return _items;}
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+  }
+
   #endregion
 
 }

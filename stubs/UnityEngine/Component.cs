@@ -1,0 +1,77 @@
+// Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour: components share their
+// GameObject's name and tag; MonoBehaviours get lifecycle calls, coroutines and Invoke timers
+// from the frame loop in UnityHost.
+using System;
+using System.Collections;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject owner;
+
+        public GameObject gameObject { get => owner; internal set => owner = value; }
+        public Transform transform => owner.transform;
+        public override string name { get => owner.name; set => owner.name = value; }
+        public string tag { get => owner.tag; set => owner.tag = value; }
+        public bool CompareTag(string tag) => owner.CompareTag(tag);
+
+        public T GetComponent<T>() => owner.GetComponent<T>();
+        public Component GetComponent(Type type) => owner.GetComponent(type);
+        public T[] GetComponents<T>() => owner.GetComponents<T>();
+        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive) => owner.GetComponentInChildren<T>(includeInactive);
+        public void SendMessage(string methodName, object value = null) => owner.SendMessage(methodName, value);
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool enabledValue = true;
+
+        public bool enabled
+        {
+            get => enabledValue;
+            set
+            {
+                if (enabledValue == value) return;
+                enabledValue = value;
+                if (this is MonoBehaviour mb) UnityHost.Sync(mb);
+            }
+        }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken, live, started;
+
+        public Coroutine StartCoroutine(IEnumerator routine) => UnityHost.StartRoutine(this, routine, null);
+
+        public Coroutine StartCoroutine(string methodName, object value = null)
+        {
+            MethodInfo m = null;
+            for (Type t = GetType(); t != null && m == null && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (var c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (c.Name == methodName && typeof(IEnumerator).IsAssignableFrom(c.ReturnType) && c.GetParameters().Length <= 1) { m = c; break; }
+            if (m == null)
+            {
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                return null;
+            }
+            var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
+            return UnityHost.StartRoutine(this, routine, methodName);
+        }
+
+        public void StopCoroutine(Coroutine routine) => UnityHost.StopRoutines(this, c => c == routine);
+        public void StopCoroutine(IEnumerator routine) => UnityHost.StopRoutines(this, c => c.root == routine);
+        public void StopCoroutine(string methodName) => UnityHost.StopRoutines(this, c => c.methodName == methodName);
+        public void StopAllCoroutines() => UnityHost.StopRoutines(this, c => true);
+
+        public void Invoke(string methodName, float time) => UnityHost.AddInvoke(this, methodName, time, 0f);
+        public void InvokeRepeating(string methodName, float time, float repeatRate) => UnityHost.AddInvoke(this, methodName, time, repeatRate);
+        public void CancelInvoke() => UnityHost.CancelInvokes(this, null);
+        public void CancelInvoke(string methodName) => UnityHost.CancelInvokes(this, methodName);
+        public bool IsInvoking() => UnityHost.IsInvoking(this, null);
+        public bool IsInvoking(string methodName) => UnityHost.IsInvoking(this, methodName);
+    }
+}

@@ -1,0 +1,97 @@
+// Stand-in for UnityEngine's built-in components and assets that the game only reads and writes
+// state on (no rendering, physics or audio output): Camera, AudioSource/AudioClip, Sprite,
+// Renderer/SpriteRenderer/Material, ParticleSystem, Rigidbody, the colliders and Collision.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
+    }
+
+    public class AudioClip : Object { }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public bool loop { get; set; }
+        public float volume { get; set; } = 1f;
+        public bool isPlaying { get; private set; }
+
+        public void Play() => isPlaying = true;
+        public void Pause() => isPlaying = false;
+        public void Stop() => isPlaying = false;
+        public void PlayOneShot(AudioClip clip) { }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+    }
+
+    public class Sprite : Object { }
+
+    public class Material : Object
+    {
+        readonly HashSet<string> keywords = new HashSet<string>();
+        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+
+        public void EnableKeyword(string keyword) => keywords.Add(keyword);
+        public bool IsKeywordEnabled(string keyword) => keywords.Contains(keyword);
+        public void SetColor(string name, Color value) => colors[name] = value;
+        public Color GetColor(string name) => colors.TryGetValue(name, out var c) ? c : default;
+    }
+
+    public class Renderer : Component
+    {
+        Material mat;
+        public bool enabled { get; set; } = true;
+        public Material material { get => mat ?? (mat = new Material { name = "Default-Material (Instance)" }); set => mat = value; }
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+    }
+
+    public class ParticleSystem : Component
+    {
+        int maxParticlesValue = 1000;
+
+        public MainModule main => new MainModule(this);
+
+        // A view onto the ParticleSystem: setting a property writes through to it.
+        public struct MainModule
+        {
+            readonly ParticleSystem system;
+            internal MainModule(ParticleSystem system) { this.system = system; }
+            public int maxParticles { get => system.maxParticlesValue; set => system.maxParticlesValue = value; }
+        }
+    }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity { get; set; }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+    }
+
+    public class BoxCollider : Collider { }
+    public class SphereCollider : Collider { }
+    public class CapsuleCollider : Collider { }
+
+    // What OnCollisionEnter/Stay receive; the host makes one for the other object.
+    public class Collision
+    {
+        public Collision(GameObject other)
+        {
+            gameObject = other;
+            collider = other.GetComponent<Collider>();
+        }
+
+        public GameObject gameObject { get; }
+        public Transform transform => gameObject.transform;
+        public Collider collider { get; }
+    }
+}

@@ -1,0 +1,98 @@
+// Stand-in for UnityEngine.Time and UnityEngine.Input: the clock advanced by UnityHost.Step and
+// the touch, mouse, axis and key state the host sets through UnityHost.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float time { get; private set; }
+        public static float deltaTime { get; internal set; }
+        public static float unscaledTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float realtimeSinceStartup { get; private set; }
+        public static int frameCount { get; private set; }
+        public static float timeScale { get; set; } = 1f;
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+
+        internal static void Advance(float dt)
+        {
+            unscaledDeltaTime = dt;
+            deltaTime = dt * timeScale;
+            time += deltaTime;
+            unscaledTime += dt;
+            realtimeSinceStartup += dt;
+            frameCount++;
+        }
+
+        internal static void Clear()
+        {
+            time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = 0f;
+            frameCount = 0;
+            timeScale = 1f;
+            fixedDeltaTime = 0.02f;
+        }
+    }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public enum KeyCode
+    {
+        None = 0, Return = 13, Escape = 27, Space = 32,
+        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+    }
+
+    public static class Input
+    {
+        internal static Touch[] touchState = new Touch[0];
+        internal static Vector3 mousePos;
+        internal static HashSet<int> held = new HashSet<int>();
+        static HashSet<int> heldLastFrame = new HashSet<int>();
+        static HashSet<int> pressedThisFrame = new HashSet<int>();
+        internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        internal static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>();
+        static HashSet<KeyCode> keysThisFrame = new HashSet<KeyCode>();
+
+        public static int touchCount => touchState.Length;
+        public static Touch[] touches => (Touch[])touchState.Clone();
+        public static Touch GetTouch(int index) => touchState[index];
+
+        public static Vector3 mousePosition => mousePos;
+        public static bool GetMouseButton(int button) => held.Contains(button);
+        public static bool GetMouseButtonDown(int button) => pressedThisFrame.Contains(button);
+
+        public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
+
+        public static bool GetKeyDown(KeyCode key) => keysThisFrame.Contains(key);
+        public static bool GetKey(KeyCode key) => keysThisFrame.Contains(key);
+
+        internal static void BeginFrame()
+        {
+            keysThisFrame = pendingKeys;
+            pendingKeys = new HashSet<KeyCode>();
+            pressedThisFrame = new HashSet<int>(held);
+            pressedThisFrame.ExceptWith(heldLastFrame);
+            heldLastFrame = new HashSet<int>(held);
+        }
+
+        internal static void Clear()
+        {
+            touchState = new Touch[0];
+            mousePos = Vector3.zero;
+            held = new HashSet<int>();
+            heldLastFrame = new HashSet<int>();
+            pressedThisFrame = new HashSet<int>();
+            axes.Clear();
+            pendingKeys = new HashSet<KeyCode>();
+            keysThisFrame = new HashSet<KeyCode>();
+        }
+    }
+}

@@ -1,0 +1,68 @@
+// Job 3, the settings dialog: toggles saved and read back on the next start; give up and continue in battle.
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+public class SettingsTests
+{
+    [Fact]
+    public void Settings_TogglesAreSavedAndReadBackOnTheNextStart()
+    {
+        var scene = GameScene.Load();
+        GameScene.Tap(scene.mainScreen, "star_bk_small");
+        var dialog = scene.canvas.transform.Find("SettingDialog");
+        Assert.True(dialog.gameObject.activeSelf);
+        Assert.False(dialog.Find("GameButton").gameObject.activeSelf);
+        GameScene.Tap(dialog, "ButtonBk/MusicButton");
+        GameScene.Tap(dialog, "ButtonBk/VibrateButton");
+        Assert.False(scene.mainCamera.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal("关", dialog.Find("ButtonBk/MusicButton/buttonName").GetComponent<TextMeshProUGUI>().text);
+        GameScene.Tap(dialog, "FullBk");
+        Assert.False(dialog.gameObject.activeSelf);
+
+        scene = GameScene.Load(scene.saveDir);
+        var player = PlayerData.GetInstance();
+        Assert.False(player.MusciStatus);
+        Assert.True(player.SoundStatus);
+        Assert.False(player.VibrateStatus);
+        Assert.False(scene.mainCamera.GetComponent<AudioSource>().isPlaying);
+        GameScene.Tap(scene.mainScreen, "star_bk_small");
+        dialog = scene.canvas.transform.Find("SettingDialog");
+        Assert.Equal("关", dialog.Find("ButtonBk/MusicButton/buttonName").GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("开", dialog.Find("ButtonBk/SoundButton/buttonName").GetComponent<TextMeshProUGUI>().text);
+        GameScene.Tap(dialog, "ButtonBk/MusicButton");
+        Assert.True(ES3.Load<bool>(ConstantManager.MUSCISTATUS));
+        Assert.True(scene.mainCamera.GetComponent<AudioSource>().isPlaying);
+    }
+
+    [Fact]
+    public void Settings_InBattleContinueResumesAndGiveUpEndsTheBattle()
+    {
+        var scene = GameScene.LoadSeen();
+        scene.StartLevel();
+        var dialog = scene.canvas.transform.Find("SettingDialog");
+        scene.getObjUse.BattleSettingDialogTimeScale();
+        dialog.GetComponent<GameSettingDialog>().Show(2);
+        GameScene.Tap(dialog, "GameButton/GoOnButton");
+        Assert.False(dialog.gameObject.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+
+        scene.getObjUse.BattleSettingDialogTimeScale();
+        dialog.GetComponent<GameSettingDialog>().Show(2);
+        GameScene.Tap(dialog, "GameButton/GiveUpButon");
+        Assert.Equal(1f, Time.timeScale);
+        UnityHost.Run(1f); scene.NoExceptions();
+        GameScene.Until(() => scene.jiesuan.transform.Find("fail").gameObject.activeInHierarchy, 5f, "the fail screen");
+        scene.NoExceptions();
+    }
+
+    [Fact]
+    public void Settings_GiveUpIsHiddenBeforeTheTutorialIsDone()
+    {
+        var scene = GameScene.Load(tutorialDone: false);
+        var dialog = scene.canvas.transform.Find("SettingDialog");
+        dialog.GetComponent<GameSettingDialog>().Show(2);
+        Assert.False(dialog.Find("GameButton/GiveUpButon").gameObject.activeSelf);
+        Assert.True(dialog.Find("GameButton/GoOnButton").gameObject.activeSelf);
+    }
+}
