@@ -1369,6 +1369,10 @@ public class Done_GameController : MonoBehaviour
 
     private void GetAllGainEntityVale()
     {
+        _bigAeroliteGainDistance = 0;
+        _airPlaneGainDistance = 0;
+        _deviceGainDistance = 0;
+        _rescourceTagGainDistance = 0;
         for (int i = 0; i < dataManager.ShielditemDictionary.Count; i++)
         {
             dataManager.ShielditemDictionary.ElementAt(i).Value.shieldSpeed =

@@ -5,11 +5,6 @@ using Xunit;
 
 public class AdTests
 {
-    static bool Chosen(GameScene scene, int card)
-    {
-        return scene.battlePre.transform.Find("Bottom/Positive/card_" + card + "/particle").gameObject.activeSelf;
-    }
-
     [Fact]
     public void AdReward_ReachesTheGameAndChoosesAllThreeCards()
     {
@@ -17,7 +12,7 @@ public class AdTests
         scene.OpenPreparation();
         GameScene.Tap(scene.battlePre.transform, "Buttons/GuangGao");
         UnityHost.Step(0.02f);
-        Assert.True(Chosen(scene, 1) && Chosen(scene, 2) && Chosen(scene, 3));
+        Assert.True(scene.CardChosen(1) && scene.CardChosen(2) && scene.CardChosen(3));
         Assert.False(scene.battlePre.transform.Find("Buttons/GuangGao").GetComponent<Button>().enabled);
 
         GameScene.Tap(scene.battlePre.transform, "Buttons/StartBattle");

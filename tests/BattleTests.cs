@@ -27,6 +27,11 @@ public class BattleTests
         GameScene.Tap(button.gameObject);
         var success = scene.jiesuan.transform.Find("success");
         GameScene.Until(() => success.gameObject.activeInHierarchy, 5f, "the victory screen");
+        UnityHost.Run(1.1f);
+        var score = ((int) scene.controller._currentScore.score).ToString();
+        var digits = success.Find("shoudai/JumpText/ImageList");
+        Assert.Equal(score.Substring(score.Length - 1), digits.GetChild(6).GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Assert.Equal(score.Length, GameScene.Children(digits).Count(t => t.gameObject.activeSelf));
         GameScene.Tap(success, "NextButton");
         Assert.Equal(1, PlayerData.GetInstance().CharacterIndex);
         Assert.Equal(1, ES3.Load<int>(ConstantManager.CharacterIndex));

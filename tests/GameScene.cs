@@ -429,6 +429,14 @@ public class GameScene
         Tap(target.gameObject);
     }
 
+    /// <summary>
+    /// Whether a card of the battle preparation shows as chosen.
+    /// </summary>
+    public bool CardChosen(int card)
+    {
+        return battlePre.transform.Find("Bottom/Positive/card_" + card + "/particle").gameObject.activeSelf;
+    }
+
     public static System.Collections.Generic.IEnumerable<Transform> Children(Transform parent)
     {
         for (int i = 0; i < parent.childCount; i++)

@@ -8,11 +8,6 @@ using Xunit;
 
 public class PreparationTests
 {
-    static bool Chosen(GameScene scene, int card)
-    {
-        return scene.battlePre.transform.Find("Bottom/Positive/card_" + card + "/particle").gameObject.activeSelf;
-    }
-
     [Fact]
     public void Preparation_PicksACardAndAShieldAndStartsTheBattleWithThem()
     {
@@ -22,10 +17,10 @@ public class PreparationTests
         var positive = scene.battlePre.transform.Find("Bottom/Positive");
         var titles = Enumerable.Range(0, 3).Select(i => positive.GetChild(i)).ToList();
         Assert.All(titles, card => Assert.True(card.gameObject.activeSelf));
-        Assert.True(Chosen(scene, 1) && !Chosen(scene, 2));
+        Assert.True(scene.CardChosen(1) && !scene.CardChosen(2));
 
         GameScene.Tap(positive.Find("card_2").gameObject);
-        Assert.True(Chosen(scene, 2) && !Chosen(scene, 1) && !Chosen(scene, 3));
+        Assert.True(scene.CardChosen(2) && !scene.CardChosen(1) && !scene.CardChosen(3));
         var picked = positive.Find("card_2/Title").GetComponent<TextMeshProUGUI>().text;
 
         GameScene.Tap(scene.battlePre.transform, "SkillPreparationList/1003");

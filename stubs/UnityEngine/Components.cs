@@ -28,15 +28,11 @@ namespace UnityEngine
 
     public class Sprite : Object { }
 
+    // Nothing is rendered, so the material only takes the calls.
     public class Material : Object
     {
-        readonly HashSet<string> keywords = new HashSet<string>();
-        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-
-        public void EnableKeyword(string keyword) => keywords.Add(keyword);
-        public bool IsKeywordEnabled(string keyword) => keywords.Contains(keyword);
-        public void SetColor(string name, Color value) => colors[name] = value;
-        public Color GetColor(string name) => colors.TryGetValue(name, out var c) ? c : default;
+        public void EnableKeyword(string keyword) { }
+        public void SetColor(string name, Color value) { }
     }
 
     public class Renderer : Component
