@@ -144,11 +144,6 @@ namespace PathologicalGames
             AddPrefab(prefab.transform);
         }
 
-        public Transform Spawn(Transform prefab)
-        {
-            return Spawn(prefab, prefab.position, prefab.rotation, group);
-        }
-
         public Transform Spawn(Transform prefab, Transform parent)
         {
             return Spawn(prefab, prefab.position, prefab.rotation, parent);
@@ -188,16 +183,6 @@ namespace PathologicalGames
             prefabOfSpawned[instance] = prefab;
             instance.gameObject.SetActive(true);
             return instance;
-        }
-
-        public Transform Spawn(GameObject prefab)
-        {
-            return Spawn(prefab.transform);
-        }
-
-        public Transform Spawn(GameObject prefab, Transform parent)
-        {
-            return Spawn(prefab.transform, parent);
         }
 
         public Transform Spawn(GameObject prefab, Vector3 pos, Quaternion rot)

@@ -69,9 +69,5 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => UnityHost.AddInvoke(this, methodName, time, 0f);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => UnityHost.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => UnityHost.CancelInvokes(this, null);
-        public void CancelInvoke(string methodName) => UnityHost.CancelInvokes(this, methodName);
-        public bool IsInvoking() => UnityHost.IsInvoking(this, null);
-        public bool IsInvoking(string methodName) => UnityHost.IsInvoking(this, methodName);
     }
 }

@@ -133,7 +133,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) =>
             UnityHost.ActiveSceneObjects().FirstOrDefault(g => g.tagValue == tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) =>

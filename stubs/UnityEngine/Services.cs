@@ -72,7 +72,6 @@ namespace UnityEngine
         }
 
         public static void Log(object message) => Write("Log", message?.ToString());
-        public static void LogWarning(object message) => Write("Warning", message?.ToString());
         public static void LogError(object message) => Write("Error", message?.ToString());
         public static void LogException(Exception exception) =>
             Write("Exception", exception.GetType().FullName + ": " + exception.Message);

@@ -55,8 +55,6 @@ namespace UnityEngine
         internal static Touch[] touchState = new Touch[0];
         internal static Vector3 mousePos;
         internal static HashSet<int> held = new HashSet<int>();
-        static HashSet<int> heldLastFrame = new HashSet<int>();
-        static HashSet<int> pressedThisFrame = new HashSet<int>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         internal static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>();
         static HashSet<KeyCode> keysThisFrame = new HashSet<KeyCode>();
@@ -67,20 +65,15 @@ namespace UnityEngine
 
         public static Vector3 mousePosition => mousePos;
         public static bool GetMouseButton(int button) => held.Contains(button);
-        public static bool GetMouseButtonDown(int button) => pressedThisFrame.Contains(button);
 
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
 
         public static bool GetKeyDown(KeyCode key) => keysThisFrame.Contains(key);
-        public static bool GetKey(KeyCode key) => keysThisFrame.Contains(key);
 
         internal static void BeginFrame()
         {
             keysThisFrame = pendingKeys;
             pendingKeys = new HashSet<KeyCode>();
-            pressedThisFrame = new HashSet<int>(held);
-            pressedThisFrame.ExceptWith(heldLastFrame);
-            heldLastFrame = new HashSet<int>(held);
         }
 
         internal static void Clear()
@@ -88,8 +81,6 @@ namespace UnityEngine
             touchState = new Touch[0];
             mousePos = Vector3.zero;
             held = new HashSet<int>();
-            heldLastFrame = new HashSet<int>();
-            pressedThisFrame = new HashSet<int>();
             axes.Clear();
             pendingKeys = new HashSet<KeyCode>();
             keysThisFrame = new HashSet<KeyCode>();

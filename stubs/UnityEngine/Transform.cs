@@ -45,7 +45,6 @@ namespace UnityEngine
             return DivideScale(Quaternion.Inverse(localRot) * (v - localPos), localScl);
         }
 
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
         // A zero scale axis cannot be inverted; that axis comes out as 0.
         static Vector3 DivideScale(Vector3 v, Vector3 s) =>

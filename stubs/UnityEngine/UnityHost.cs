@@ -319,9 +319,6 @@ namespace UnityEngine
                 if (t.owner == (object)mb && (method == null || t.method == method)) t.dead = true;
         }
 
-        internal static bool IsInvoking(MonoBehaviour mb, string method) =>
-            timers.Any(t => !t.dead && t.owner == (object)mb && (method == null || t.method == method));
-
         static void RunInvokes()
         {
             foreach (var t in timers.ToArray())
