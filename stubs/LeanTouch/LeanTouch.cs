@@ -8,7 +8,7 @@ namespace Lean.Touch
     /// <summary>Touch input is read only while at least one of these is enabled.</summary>
     public class LeanTouch : MonoBehaviour
     {
-        public static readonly List<LeanTouch> Instances = new List<LeanTouch>();
+        static readonly List<LeanTouch> Instances = new List<LeanTouch>();
 
         static LeanTouch()
         {

@@ -219,7 +219,7 @@ namespace UnityEngine
                 foreach (var mb in mbs)
                 {
                     StopRoutines(mb, c => true);
-                    CancelInvokes(mb, null);
+                    CancelInvokes(mb);
                     if (mb.awoken) Call(mb, "OnDestroy");
                 }
                 go.transform.parentTransform?.children.Remove(go.transform);
@@ -239,7 +239,7 @@ namespace UnityEngine
                 {
                     if (mb.live) { mb.live = false; Call(mb, "OnDisable"); }
                     StopRoutines(mb, r => true);
-                    CancelInvokes(mb, null);
+                    CancelInvokes(mb);
                     if (mb.awoken) Call(mb, "OnDestroy");
                 }
                 c.owner.components.Remove(c);
@@ -313,10 +313,10 @@ namespace UnityEngine
         internal static void AddInvoke(MonoBehaviour mb, string method, float time, float rate) =>
             timers.Add(new Timer { owner = mb, method = method, due = Time.time + time, rate = rate });
 
-        internal static void CancelInvokes(MonoBehaviour mb, string method)
+        static void CancelInvokes(MonoBehaviour mb)
         {
             foreach (var t in timers)
-                if (t.owner == (object)mb && (method == null || t.method == method)) t.dead = true;
+                if (t.owner == (object)mb) t.dead = true;
         }
 
         static void RunInvokes()
