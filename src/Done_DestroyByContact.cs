@@ -178,6 +178,7 @@ public class Done_DestroyByContact : MonoBehaviour
 
 						other.transform.Find ("ship_small").Find ("Light_small").
 							GetChild (gameController._leftHitSize).gameObject.SetActive (false);
+						gameController._leftHitSize--;
 
 						//震动
 						if (PlayerData.GetInstance ().VibrateStatus) {

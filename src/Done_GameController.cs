@@ -819,7 +819,7 @@ public class Done_GameController : MonoBehaviour
 
             if (transform.Find("InitObj") != null)
             {
-                for (int i = 0; i < transform.Find("InitObj").childCount; i++)
+                for (int i = transform.Find("InitObj").childCount - 1; i >= 0; i--)
                 {
                     GameObject starInPort = transform.Find("InitObj").transform.GetChild(i).gameObject;
                     if (PoolManager.Pools["star"].IsSpawned(starInPort.transform))
@@ -1393,6 +1393,8 @@ public class Done_GameController : MonoBehaviour
                 dataManager.battleskilllistsDictionary.ElementAt(i).Value.oriWidth;
             dataManager.battleskilllistsDictionary.ElementAt(i).Value.time =
                 dataManager.battleskilllistsDictionary.ElementAt(i).Value.oriTime;
+            PlayerData.GetInstance().allShieldSkillItems[(int) dataManager.battleskilllistsDictionary.ElementAt(i).Value.skillID].CurrentTime =
+                (int) dataManager.battleskilllistsDictionary.ElementAt(i).Value.oriTime;
         }
 
         //根据角色获取的技能卡进行处理
@@ -2298,7 +2300,7 @@ public class Done_GameController : MonoBehaviour
 
         if (transform.Find("InitObj") != null)
         {
-            for (int i = 0; i < transform.Find("InitObj").childCount; i++)
+            for (int i = transform.Find("InitObj").childCount - 1; i >= 0; i--)
             {
                 GameObject starInPort = transform.Find("InitObj").transform.GetChild(i).gameObject;
                 if (PoolManager.Pools["star"].IsSpawned(starInPort.transform))

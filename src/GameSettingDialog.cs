@@ -248,9 +248,10 @@ public class GameSettingDialog : MonoBehaviour
             this.gameObject.SetActive(true);
             fullBk.transform.GetComponent<Image>().color = new Color(0, 0, 0, 220 / 255f);
             // Give up is offered only when Easy Save holds the FIRSTCHALLENGE key. Otherwise the
-            // button is hidden, and nothing in this class shows it again on later calls.
+            // button is hidden until a later call finds the key.
             if (ES3.KeyExists(ConstantManager.FIRSTCHALLENGE))
             {
+                _giveUpButton.gameObject.SetActive(true);
                 //放弃按钮监听
                 _giveUpButton.onClick.RemoveAllListeners();
                 _giveUpButton.onClick.AddListener(() =>

@@ -388,7 +388,7 @@ public class PlayerData
     {
         // ISSAVE decides between restoring a saved game and first-run setup. Each key inside is
         // checked separately, so a partial save restores what it has and leaves the other fields
-        // unchanged.
+        // unchanged, but for the three settings, which stay on as on the first run.
         if (checkKeyIsExistInSaveData(ConstantManager.ISSAVE))
         {
             //---------------Save排行榜分數集合-------------//
@@ -423,11 +423,9 @@ public class PlayerData
                 CharacterIndex = 0;
             }
             //-----------------------音效的狀態---------------------------//
+            SoundStatus = MusciStatus = VibrateStatus = true;
             if (checkKeyIsExistInSaveData(ConstantManager.SOUNDSTATUS))
             {
-                // A missing sound, music or vibrate key leaves that flag at its current value,
-                // which is false on a fresh object; GameInitialization defaults the same flags to
-                // true instead.
                 SoundStatus = ES3.Load<bool>(ConstantManager.SOUNDSTATUS);
             }
             //---------------------------音樂的狀態----------------------//

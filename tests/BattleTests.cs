@@ -18,11 +18,13 @@ public class BattleTests
         var scene = GameScene.LoadSeen();
         scene.StartLevel(8);
         GameScene.Until(() => Spawned(scene) > 0, 3f, "the first wave");
+        scene.PickUpKits(2);
         var button = scene.battle.transform.Find("Button");
         GameScene.Until(() => button.gameObject.activeSelf, 25f, "the end of the battle");
         Assert.InRange(scene.wall.transform.localPosition.z, 0f, 18f);
         UnityHost.Run(1.2f);
         Assert.Equal(0, Spawned(scene));
+        Assert.Equal(0, scene.shipBattle.transform.Find("InitObj").childCount);
 
         GameScene.Tap(button.gameObject);
         var success = scene.jiesuan.transform.Find("success");

@@ -51,6 +51,10 @@ public class CardEffectTests
         UnityHost.Run(1.05f);
         var share = float.Parse(cards[4].CardAddSum) / 100;
         Assert.Equal(-(19f + 2f) / 100 * 1.5f * (1 - share), scene.wall.transform.localPosition.z - before, 0.001);
+
+        player.GetCurrentCardGainEntities().Clear();
+        scene.controller.StartBattle(0, 1001);
+        Assert.Equal((int) skills["1002"].oriTime, player.allShieldSkillItems[1002].CurrentTime);
         scene.NoExceptions();
     }
 }

@@ -13,6 +13,9 @@ public class ChapterTests
         ES3.Save<int>(ConstantManager.ISSAVE, 1);
         ES3.Save<int>(ConstantManager.CharacterIndex, 1);
         scene = GameScene.Load(scene.saveDir);
+        var player = PlayerData.GetInstance();
+        Assert.True(player.MusciStatus && player.SoundStatus && player.VibrateStatus);
+        Assert.True(scene.mainCamera.GetComponent<AudioSource>().isPlaying);
         var box = scene.mainScreen.Find("CharacterBox");
         var content = box.Find("middle/Scroll View/Viewport/Content");
 

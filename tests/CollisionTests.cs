@@ -60,6 +60,11 @@ public class CollisionTests
         UnityHost.Run(1.1f);
         Assert.True(scene.wall.transform.localPosition.z < wallZ);
         Assert.Equal("0", scene.controller.allRescourceSizeText.text);
+
+        asteroid = PoolManager.Pools["star"].Spawn(PoolManager.Pools["star"].prefabs["planet_belt_05"], scene.asteroids.transform).gameObject;
+        asteroid.SendMessage("OnCollisionEnter", new Collision(player));
+        Assert.Equal(new[] { true, true, false, false }, GameScene.Children(player.transform.Find("ship_small/Light_small")).Select(t => t.gameObject.activeSelf));
+        scene.NoExceptions();
     }
 
     [Fact]

@@ -81,6 +81,22 @@ public class GameScene
         UnityHost.Run(3.1f);
     }
 
+    /// <summary>
+    /// The ship picks up first-aid kits, each leaving its line under ShipBattle/InitObj.
+    /// </summary>
+    public void PickUpKits(int count)
+    {
+        var pool = PoolManager.Pools["star"];
+        for (int i = 0; i < count; i++)
+        {
+            var kit = pool.Spawn(pool.prefabs["FirstAidKit"], asteroids.transform);
+            kit.GetComponent<Done_skill_ball_destory>().boxType = 1;
+            UnityHost.Step(0.02f);
+            kit.SendMessage("OnCollisionEnter", new Collision(GameObject.Find("ShipBattle/Done_Player")));
+        }
+        Assert.Equal(count, shipBattle.transform.Find("InitObj").childCount);
+    }
+
     public static GameScene Build(string saveDir = null)
     {
         UnityHost.Reset();
@@ -95,12 +111,13 @@ public class GameScene
     }
 
     /// <summary>
-    /// PlayerData lives for the whole process, as in the game; a new start begins from its empty
-    /// collections again.
+    /// PlayerData lives for the whole process, as in the game; a new start begins from a fresh
+    /// object's empty collections and settings off again.
     /// </summary>
     static void ResetPlayerData()
     {
         var player = PlayerData.GetInstance();
+        player.MusciStatus = player.SoundStatus = player.VibrateStatus = false;
         player.allShieldItems = null;
         player.allShieldSkillItems = null;
         player.unlockShieldSkillItems = null;

@@ -47,9 +47,11 @@ public class SettingsTests
         Assert.False(dialog.gameObject.activeSelf);
         Assert.Equal(1f, Time.timeScale);
 
+        scene.PickUpKits(2);
         scene.getObjUse.BattleSettingDialogTimeScale();
         dialog.GetComponent<GameSettingDialog>().Show(2);
         GameScene.Tap(dialog, "GameButton/GiveUpButon");
+        Assert.Equal(0, scene.shipBattle.transform.Find("InitObj").childCount);
         Assert.Equal(1f, Time.timeScale);
         UnityHost.Run(1f); scene.NoExceptions();
         GameScene.Until(() => scene.jiesuan.transform.Find("fail").gameObject.activeInHierarchy, 5f, "the fail screen");
@@ -57,12 +59,17 @@ public class SettingsTests
     }
 
     [Fact]
-    public void Settings_GiveUpIsHiddenBeforeTheTutorialIsDone()
+    public void Settings_GiveUpIsHiddenBeforeTheTutorialIsDoneAndShownAfter()
     {
         var scene = GameScene.Load(tutorialDone: false);
         var dialog = scene.canvas.transform.Find("SettingDialog");
         dialog.GetComponent<GameSettingDialog>().Show(2);
         Assert.False(dialog.Find("GameButton/GiveUpButon").gameObject.activeSelf);
-        Assert.True(dialog.Find("GameButton/GoOnButton").gameObject.activeSelf);
+        GameScene.Tap(dialog, "GameButton/GoOnButton");
+
+        ES3.Save<int>(ConstantManager.FIRSTCHALLENGE, 1);
+        dialog.GetComponent<GameSettingDialog>().Show(2);
+        Assert.True(dialog.Find("GameButton/GiveUpButon").gameObject.activeSelf);
+        scene.NoExceptions();
     }
 }
