@@ -101,5 +101,6 @@ public class BattleTests
         Assert.Equal(baseDistance * 6, Move(3), 0.001);
         Assert.Equal(baseDistance * 2, Move(5), 0.001);
         Assert.Equal(0f, Move(9), 0.001);
+        scene.NoExceptions();
     }
 }

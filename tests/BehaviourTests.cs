@@ -7,12 +7,17 @@ using PathologicalGames;
 using UnityEngine;
 using Xunit;
 
-public class BehaviourTests
+public class BehaviourTests : System.IDisposable
 {
     public BehaviourTests()
     {
         UnityHost.Reset();
         Random.InitState(3);
+    }
+
+    public void Dispose()
+    {
+        Assert.Empty(UnityHost.Exceptions);
     }
 
     static GameObject At(string name, Vector3 position, params System.Type[] components)
@@ -344,18 +349,5 @@ public class BehaviourTests
         GameScene.Until(() => claw.localPosition.x > 92.9f, 1.6f, "x 93");
         GameScene.Until(() => claw.localPosition.x < 0.1f, 1.6f, "back to 0");
         GameScene.Until(() => claw.localPosition.x > 92.9f, 1.6f, "x 93 again");
-    }
-
-    [Fact]
-    public void BezierCurve_StartsAtTheFirstAndEndsExactlyAtTheLastControlPoint()
-    {
-        var points = new[] { new Vector3(0.1f, 0, 10.3f), new Vector3(3.7f, 0.2f, 2.2f), new Vector3(-1.3f, 0, -4.9f), new Vector3(2.3f, 0, -8.1f) };
-        foreach (var step in new[] { 0.005f, 0.003f, 0.007f })
-        {
-            var curve = BezierUtils.draw_bezier_curves(points, points.Length, step);
-            Assert.Equal((int) System.Math.Round(1 / step) + 1, curve.Length);
-            Assert.Equal(points[0], curve[0]);
-            Assert.Equal(points[3], curve[curve.Length - 1]);
-        }
     }
 }

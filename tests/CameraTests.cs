@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-public class CameraTests
+public class CameraTests : System.IDisposable
 {
     readonly CameraController controller;
     readonly Camera camera;
@@ -20,6 +20,11 @@ public class CameraTests
         raise = ZoomButton(0);
         lower = ZoomButton(1);
         UnityHost.Step(0.02f);
+    }
+
+    public void Dispose()
+    {
+        Assert.Empty(UnityHost.Exceptions);
     }
 
     CameraLongPressController ZoomButton(int buttonType)

@@ -15,7 +15,8 @@ public class ChapterTests
         scene = GameScene.Load(scene.saveDir);
         var player = PlayerData.GetInstance();
         Assert.True(player.MusciStatus && player.SoundStatus && player.VibrateStatus);
-        Assert.True(scene.mainCamera.GetComponent<AudioSource>().isPlaying);
+        Assert.False(player.IsFirstGuide);
+        Assert.Equal("第 2 章", scene.mainScreen.Find("characterIndex/text").GetComponent<TextMeshProUGUI>().text);
         var box = scene.mainScreen.Find("CharacterBox");
         var content = box.Find("middle/Scroll View/Viewport/Content");
 

@@ -61,8 +61,7 @@ public class CollisionTests
         Assert.True(scene.wall.transform.localPosition.z < wallZ);
         Assert.Equal("0", scene.controller.allRescourceSizeText.text);
 
-        asteroid = PoolManager.Pools["star"].Spawn(PoolManager.Pools["star"].prefabs["planet_belt_05"], scene.asteroids.transform).gameObject;
-        asteroid.SendMessage("OnCollisionEnter", new Collision(player));
+        PoolManager.Pools["star"].Spawn(PoolManager.Pools["star"].prefabs["planet_belt_05"], scene.asteroids.transform).SendMessage("OnCollisionEnter", new Collision(player));
         Assert.Equal(new[] { true, true, false, false }, GameScene.Children(player.transform.Find("ship_small/Light_small")).Select(t => t.gameObject.activeSelf));
         scene.NoExceptions();
     }
@@ -77,6 +76,7 @@ public class CollisionTests
         Assert.False(Spawned(asteroid));
         Assert.Equal("1", scene.controller.allRescourceSizeText.text);
         Assert.True(Player().transform.Find("ship_small/Light_small").GetChild(3).gameObject.activeSelf);
+        scene.NoExceptions();
     }
 
     [Fact]
@@ -121,5 +121,6 @@ public class CollisionTests
         zone.SendMessage("OnTriggerStay", Asteroid(scene).transform.Find("collider").GetComponent<Collider>());
         UnityHost.Step(0.02f);
         Assert.True(zone == null);
+        scene.NoExceptions();
     }
 }

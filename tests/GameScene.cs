@@ -81,9 +81,7 @@ public class GameScene
         UnityHost.Run(3.1f);
     }
 
-    /// <summary>
-    /// The ship picks up first-aid kits, each leaving its line under ShipBattle/InitObj.
-    /// </summary>
+    // The ship picks up first-aid kits, each leaving its line under ShipBattle/InitObj.
     public void PickUpKits(int count)
     {
         var pool = PoolManager.Pools["star"];

@@ -32,6 +32,7 @@ public class PreparationTests
 
         GameScene.Tap(scene.battlePre.transform, "Buttons/StartBattle");
         UnityHost.Run(0.8f);
+        Assert.Equal(new[] { false, true, false }, titles.Select(card => card.gameObject.activeSelf));
         var current = PlayerData.GetInstance().GetCurrentCardGainEntities();
         Assert.Single(current);
         Assert.Equal(picked, current[0].CardName);

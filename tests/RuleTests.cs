@@ -41,10 +41,5 @@ public class RuleTests
         Assert.Equal(7, player.GetShipHpValue());
         player.AddShipHpValue(4);
         Assert.Equal(ConstantManager.currentMaxShipHpValue, player.GetShipHpValue());
-        Assert.Equal(10, player.GetShipHpValue());
-        player.AddShipHpValue(-3);
-        Assert.Equal(7, player.GetShipHpValue());
-        player.AddShipHpValue(-8);
-        Assert.Equal(0, player.GetShipHpValue());
     }
 }

@@ -20,5 +20,6 @@ public class ScoreTests
         Assert.Equal(scores.OrderByDescending(s => s).Take(10).OrderBy(s => s), ranks);
         Assert.Equal(scores.Length, ES3.Load<Dictionary<string, string>>(ConstantManager.BATTLESCORELIST).Count);
         Assert.Equal(ranks, PlayerData.GetInstance().BattleScoreRankList);
+        scene.NoExceptions();
     }
 }

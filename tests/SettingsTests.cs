@@ -14,25 +14,27 @@ public class SettingsTests
         Assert.True(dialog.gameObject.activeSelf);
         Assert.False(dialog.Find("GameButton").gameObject.activeSelf);
         GameScene.Tap(dialog, "ButtonBk/MusicButton");
+        GameScene.Tap(dialog, "ButtonBk/SoundButton");
         GameScene.Tap(dialog, "ButtonBk/VibrateButton");
         Assert.False(scene.mainCamera.GetComponent<AudioSource>().isPlaying);
         Assert.Equal("关", dialog.Find("ButtonBk/MusicButton/buttonName").GetComponent<TextMeshProUGUI>().text);
         GameScene.Tap(dialog, "FullBk");
         Assert.False(dialog.gameObject.activeSelf);
 
+        // The next start comes after a battle, which saved the game.
+        ES3.Save<int>(ConstantManager.ISSAVE, 1);
         scene = GameScene.Load(scene.saveDir);
         var player = PlayerData.GetInstance();
-        Assert.False(player.MusciStatus);
-        Assert.True(player.SoundStatus);
-        Assert.False(player.VibrateStatus);
+        Assert.False(player.MusciStatus || player.SoundStatus || player.VibrateStatus);
         Assert.False(scene.mainCamera.GetComponent<AudioSource>().isPlaying);
         GameScene.Tap(scene.mainScreen, "star_bk_small");
         dialog = scene.canvas.transform.Find("SettingDialog");
         Assert.Equal("关", dialog.Find("ButtonBk/MusicButton/buttonName").GetComponent<TextMeshProUGUI>().text);
-        Assert.Equal("开", dialog.Find("ButtonBk/SoundButton/buttonName").GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("关", dialog.Find("ButtonBk/SoundButton/buttonName").GetComponent<TextMeshProUGUI>().text);
         GameScene.Tap(dialog, "ButtonBk/MusicButton");
         Assert.True(ES3.Load<bool>(ConstantManager.MUSCISTATUS));
         Assert.True(scene.mainCamera.GetComponent<AudioSource>().isPlaying);
+        scene.NoExceptions();
     }
 
     [Fact]
@@ -53,7 +55,7 @@ public class SettingsTests
         GameScene.Tap(dialog, "GameButton/GiveUpButon");
         Assert.Equal(0, scene.shipBattle.transform.Find("InitObj").childCount);
         Assert.Equal(1f, Time.timeScale);
-        UnityHost.Run(1f); scene.NoExceptions();
+        UnityHost.Run(1f);
         GameScene.Until(() => scene.jiesuan.transform.Find("fail").gameObject.activeInHierarchy, 5f, "the fail screen");
         scene.NoExceptions();
     }

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-public class ShieldChoiceTests
+public class ShieldChoiceTests : System.IDisposable
 {
     readonly GameObject shownShield;
     readonly Done_Rotation rotation;
@@ -26,6 +26,11 @@ public class ShieldChoiceTests
         Handler("1003").LockTag = false;
         UnityHost.Step(0.02f);
         chosenBefore = rotation.ShiledItemID;
+    }
+
+    public void Dispose()
+    {
+        Assert.Empty(UnityHost.Exceptions);
     }
 
     SheildDragHandler Handler(string id)

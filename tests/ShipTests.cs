@@ -34,6 +34,7 @@ public class ShipTests
         ship.canMove = false;
         Move(new Vector2(10, 20));
         Assert.Equal(moved, ship.transform.localPosition);
+        Assert.Empty(UnityHost.Exceptions);
     }
 
     [Fact]
@@ -46,5 +47,6 @@ public class ShipTests
         Move(new Vector2(100000, 100000));
         UnityHost.Step(0.02f);
         Assert.Equal(new Vector3(-6, 0, -4), ship.transform.localPosition);
+        Assert.Empty(UnityHost.Exceptions);
     }
 }

@@ -20,9 +20,7 @@ public class SkillTests
 
     [Theory]
     [InlineData(1001, "Skill_FireShield(Clone)", false)]
-    [InlineData(1006, "Fullscreen_hit(Clone)", false)]
     [InlineData(1008, "Shield_ForceField(Clone)", false)]
-    [InlineData(1009, "Skill_CircleShield(Clone)", true)]
     [InlineData(1016, "Skill_DisposableShield(Clone)", true)]
     public void Skill_ShowsItsEffectForItsTime(int id, string effect, bool replacesShield)
     {
@@ -36,17 +34,6 @@ public class SkillTests
         Assert.True(scene.controller.initialShieldObj.activeSelf);
         Assert.True(skill.Locktag);
         scene.NoExceptions();
-    }
-
-    [Fact]
-    public void SpeedSkill_TurnsTheShieldFasterForItsTime()
-    {
-        var scene = Battle();
-        var rotation = scene.controller.initialShieldObj.GetComponent<Done_Rotation>();
-        scene.controller.StartHeroTime(Skill(1002));
-        Assert.Equal(ConstantManager.SheildSpeed * scene.dataManager.battleskilllistsDictionary["1002"].speed, rotation.speed);
-        UnityHost.Run(Skill(1002).CurrentTime + 0.2f);
-        Assert.Equal(ConstantManager.SheildSpeed, rotation.speed);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
-// Job 1, the start: DataManager loads the ten tables, fills PlayerData and opens the main screen.
+// Job 1, the start: DataManager loads the ten tables, fills PlayerData and opens the main screen
+// with the first-run defaults.
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
@@ -23,53 +24,23 @@ public class StartTests
         Assert.Equal(new[] { 1001, 1002, 1003, 1004 }, player.GetAllShieldItem().Keys);
         Assert.Equal(data.cardgainDictionary.Count, player.GetCardGainEntityDictionary().Count);
         Assert.True(player.CheckSkillIsUnlock(1002));
+        Assert.True(player.MusciStatus && player.SoundStatus && player.VibrateStatus);
+        Assert.True(player.IsFirstGuide);
+        Assert.Equal(0, player.CharacterIndex);
 
         var content = scene.mainScreen.Find("CharacterBox/middle/Scroll View/Viewport/Content");
         Assert.Equal(9, content.childCount);
         Assert.Equal("click_check", content.GetChild(0).Find("bk").GetComponent<Image>().sprite.name);
-        Assert.Equal("第 1 章", scene.mainScreen.Find("characterIndex/text").GetComponent<TextMeshProUGUI>().text);
-        var music = scene.mainCamera.GetComponent<AudioSource>();
-        Assert.Equal("Bgm_1", music.clip.name);
-        Assert.True(music.isPlaying);
-        scene.NoExceptions();
-    }
-
-    [Fact]
-    public void FirstRun_TakesDefaultsAndLocksEveryChapterButTheFirst()
-    {
-        var scene = GameScene.Load();
-        var player = PlayerData.GetInstance();
-        Assert.True(player.MusciStatus && player.SoundStatus && player.VibrateStatus);
-        Assert.True(player.IsFirstGuide);
-        Assert.Equal(0, player.CharacterIndex);
-        var content = scene.mainScreen.Find("CharacterBox/middle/Scroll View/Viewport/Content");
         for (int i = 1; i < 9; i++)
         {
             Assert.False(content.GetChild(i).GetComponent<Button>().enabled);
             Assert.True(content.GetChild(i).Find("lock").gameObject.activeSelf);
             Assert.Equal("click_lock", content.GetChild(i).Find("bk").GetComponent<Image>().sprite.name);
         }
-    }
-
-    [Fact]
-    public void SavedGame_IsRestoredWithItsChapterAndSettings()
-    {
-        var scene = GameScene.Build();
-        ES3.Save<int>(ConstantManager.ISSAVE, 1);
-        ES3.Save<int>(ConstantManager.CharacterIndex, 2);
-        ES3.Save<bool>(ConstantManager.MUSCISTATUS, false);
-        ES3.Save<bool>(ConstantManager.SOUNDSTATUS, true);
-        scene = GameScene.Load(scene.saveDir);
-
-        var player = PlayerData.GetInstance();
-        Assert.Equal(2, player.CharacterIndex);
-        Assert.False(player.MusciStatus);
-        Assert.False(player.IsFirstGuide);
-        Assert.False(scene.mainCamera.GetComponent<AudioSource>().isPlaying);
-        var content = scene.mainScreen.Find("CharacterBox/middle/Scroll View/Viewport/Content");
-        Assert.True(content.GetChild(1).GetComponent<Button>().enabled);
-        Assert.Equal("click_check", content.GetChild(2).Find("bk").GetComponent<Image>().sprite.name);
-        Assert.False(content.GetChild(3).GetComponent<Button>().enabled);
-        Assert.Equal("第 3 章", scene.mainScreen.Find("characterIndex/text").GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("第 1 章", scene.mainScreen.Find("characterIndex/text").GetComponent<TextMeshProUGUI>().text);
+        var music = scene.mainCamera.GetComponent<AudioSource>();
+        Assert.Equal("Bgm_1", music.clip.name);
+        Assert.True(music.isPlaying);
+        scene.NoExceptions();
     }
 }

@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class AndroidJavaClass : IDisposable
+    public class AndroidJavaClass
     {
         readonly Type type;
 
@@ -17,18 +17,13 @@ namespace UnityEngine
             if (type == null) throw new Exception("java.lang.ClassNotFoundException: " + className);
         }
 
-        public void CallStatic(string methodName, params object[] args) => Call(methodName, args);
-        public T CallStatic<T>(string methodName, params object[] args) => (T)Call(methodName, args);
-
-        object Call(string methodName, object[] args)
+        public void CallStatic(string methodName, params object[] args)
         {
             args = args ?? new object[0];
             var method = type.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
                 .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length);
             if (method == null) throw new Exception("java.lang.NoSuchMethodError: no static method " + methodName + " in " + type.FullName);
-            return method.Invoke(null, BindingFlags.DoNotWrapExceptions, null, args, null);
+            method.Invoke(null, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
-
-        public void Dispose() { }
     }
 }

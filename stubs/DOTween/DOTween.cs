@@ -30,9 +30,7 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Linear,
         OutQuad,
-        InOutQuad,
         InCirc,
         OutCirc
     }
@@ -45,7 +43,6 @@ namespace DG.Tweening
         internal LoopType loopType = LoopType.Restart;
         internal Ease ease = Ease.OutQuad;
         internal bool isIndependentUpdate;
-        internal bool autoKill = true;
         internal TweenCallback onComplete;
         internal TweenCallback onStepComplete;
 
@@ -59,18 +56,9 @@ namespace DG.Tweening
         internal float elapsed;        // time inside the current loop
         internal int completedLoops;
 
-        /// <summary>Kills the tween; with complete = true it first jumps to its end and fires OnComplete.</summary>
+        /// <summary>Kills the tween where it is.</summary>
         public void Kill(bool complete = false)
         {
-            if (!active) return;
-            if (complete && !finished)
-            {
-                if (!started) { started = true; if (!TryStartup()) { active = false; return; } }
-                finished = true;
-                int lastLoop = loops < 0 ? completedLoops : Math.Max(loops - 1, 0);
-                TryApply(EndPositionOfLoop(lastLoop));
-                DOTween.Invoke(onComplete);
-            }
             active = false;
         }
 
@@ -121,7 +109,7 @@ namespace DG.Tweening
                 {
                     finished = true;
                     DOTween.Invoke(onComplete);
-                    if (autoKill) active = false;
+                    active = false;
                     return false;
                 }
 
@@ -295,8 +283,6 @@ namespace DG.Tweening
         {
             switch (ease)
             {
-                case Ease.Linear: return p;
-                case Ease.InOutQuad: return p < 0.5f ? 2f * p * p : 1f - 2f * (1f - p) * (1f - p);
                 case Ease.InCirc: return 1f - (float)Math.Sqrt(1f - p * p);
                 case Ease.OutCirc: return (float)Math.Sqrt(1f - (p - 1f) * (p - 1f));
                 default: return 1f - (1f - p) * (1f - p); // OutQuad
@@ -334,9 +320,9 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween
+        /// <summary>Tweens here are always killed once complete.</summary>
+        public static T SetAutoKill<T>(this T t) where T : Tween
         {
-            t.autoKill = autoKillOnCompletion;
             return t;
         }
 

@@ -12,7 +12,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void RemoveAllListeners() => listeners.Clear();
         public void Invoke()
         {
@@ -42,9 +41,9 @@ namespace UnityEngine.UI
 
     public class Slider : MonoBehaviour
     {
-        float min, max = 1f, current;
+        float max = 1f, current;
         public float maxValue { get => max; set { max = value; this.value = current; } }
-        public float value { get => current; set => current = Mathf.Clamp(value, min, max); }
+        public float value { get => current; set => current = Mathf.Clamp(value, 0f, max); }
     }
 
     public class HorizontalLayoutGroup : MonoBehaviour { }

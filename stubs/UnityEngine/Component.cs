@@ -3,7 +3,6 @@
 // from the frame loop in UnityHost.
 using System;
 using System.Collections;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -19,9 +18,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => owner.GetComponent<T>();
         public Component GetComponent(Type type) => owner.GetComponent(type);
-        public T[] GetComponents<T>() => owner.GetComponents<T>();
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => owner.GetComponentInChildren<T>(includeInactive);
         public void SendMessage(string methodName, object value = null) => owner.SendMessage(methodName, value);
     }
 
@@ -45,26 +42,9 @@ namespace UnityEngine
     {
         internal bool awoken, live, started;
 
-        public Coroutine StartCoroutine(IEnumerator routine) => UnityHost.StartRoutine(this, routine, null);
-
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            MethodInfo m = null;
-            for (Type t = GetType(); t != null && m == null && t != typeof(MonoBehaviour); t = t.BaseType)
-                foreach (var c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (c.Name == methodName && typeof(IEnumerator).IsAssignableFrom(c.ReturnType) && c.GetParameters().Length <= 1) { m = c; break; }
-            if (m == null)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
-            return UnityHost.StartRoutine(this, routine, methodName);
-        }
+        public Coroutine StartCoroutine(IEnumerator routine) => UnityHost.StartRoutine(this, routine);
 
         public void StopCoroutine(Coroutine routine) => UnityHost.StopRoutines(this, c => c == routine);
-        public void StopCoroutine(IEnumerator routine) => UnityHost.StopRoutines(this, c => c.root == routine);
-        public void StopCoroutine(string methodName) => UnityHost.StopRoutines(this, c => c.methodName == methodName);
         public void StopAllCoroutines() => UnityHost.StopRoutines(this, c => true);
 
         public void Invoke(string methodName, float time) => UnityHost.AddInvoke(this, methodName, time, 0f);

@@ -16,14 +16,12 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
-        public float volume { get; set; } = 1f;
         public bool isPlaying { get; private set; }
 
         public void Play() => isPlaying = true;
         public void Pause() => isPlaying = false;
         public void Stop() => isPlaying = false;
         public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 
     public class Sprite : Object { }
@@ -38,14 +36,12 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material mat;
-        public bool enabled { get; set; } = true;
-        public Material material { get => mat ?? (mat = new Material { name = "Default-Material (Instance)" }); set => mat = value; }
+        public Material material => mat ?? (mat = new Material { name = "Default-Material (Instance)" });
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public class ParticleSystem : Component

@@ -9,8 +9,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8,
-        Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17,
+        Android = 11, LinuxPlayer = 13,
     }
 
     public static class Application
@@ -31,7 +30,7 @@ namespace UnityEngine
             set => persistent = value;
         }
 
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform { get; } = RuntimePlatform.LinuxPlayer;
     }
 
     // Reads the whole file at once, so it is done as soon as it is made.
@@ -41,17 +40,11 @@ namespace UnityEngine
         {
             string path = url.StartsWith("file://") ? url.Substring("file://".Length) : url;
             try { bytes = File.ReadAllBytes(path); }
-            catch (Exception e)
-            {
-                bytes = new byte[0];
-                error = e.Message;
-            }
+            catch (Exception) { bytes = new byte[0]; }
         }
 
         public bool isDone => true;
         public byte[] bytes { get; }
-        public string text => System.Text.Encoding.UTF8.GetString(bytes);
-        public string error { get; }
     }
 
     public static class JsonUtility
@@ -83,7 +76,6 @@ namespace UnityEngine
         // last segment (the same one each time for the same path).
         public static Object Load(string path) => UnityHost.LoadResource(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => (T)UnityHost.LoadResource(path, typeof(T));
-        public static Object Load(string path, Type systemTypeInstance) => UnityHost.LoadResource(path, systemTypeInstance);
     }
 
     public class YieldInstruction { }
@@ -100,13 +92,9 @@ namespace UnityEngine
         public WaitForSecondsRealtime(float time) { waitTime = time; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal System.Collections.IEnumerator root;
-        internal string methodName;
         internal readonly System.Collections.Generic.Stack<System.Collections.IEnumerator> stack =
             new System.Collections.Generic.Stack<System.Collections.IEnumerator>();
         internal object wait;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop, driven by the host: Step advances one frame (Start,
-// FixedUpdate, Update, LateUpdate, Invoke timers, coroutines, Ticked, end-of-frame destruction),
+// FixedUpdate, Update, Invoke timers, coroutines, Ticked, end-of-frame destruction),
 // and the host sets input, registers prefab assets and resources, and resets everything.
 using System;
 using System.Collections;
@@ -58,13 +58,11 @@ namespace UnityEngine
                 Time.deltaTime = dt;
             }
             foreach (var mb in behaviours) if (mb.live && mb.started) Call(mb, "Update");
-            foreach (var mb in behaviours) if (mb.live && mb.started) Call(mb, "LateUpdate");
 
             RunInvokes();
-            RunRoutines(false);
+            RunRoutines();
             if (Ticked != null)
                 foreach (Action handler in Ticked.GetInvocationList()) Guard(handler);
-            RunRoutines(true);
             RunDestroys();
         }
 
@@ -342,7 +340,7 @@ namespace UnityEngine
 
         // ---------- coroutines ----------
 
-        internal static Coroutine StartRoutine(MonoBehaviour mb, IEnumerator routine, string methodName)
+        internal static Coroutine StartRoutine(MonoBehaviour mb, IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
             if (!InActiveScene(mb))
@@ -350,7 +348,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = mb, root = routine, methodName = methodName };
+            var co = new Coroutine { owner = mb };
             co.stack.Push(routine);
             routines.Add(co);
             Advance(co);
@@ -393,10 +391,9 @@ namespace UnityEngine
             }
         }
 
-        static bool Ready(Coroutine co, bool endOfFrame)
+        static bool Ready(Coroutine co)
         {
-            if (co.wait is WaitForEndOfFrame) return endOfFrame;
-            if (endOfFrame || Time.frameCount <= co.waitFrame) return false;
+            if (Time.frameCount <= co.waitFrame) return false;
             switch (co.wait)
             {
                 case WaitForSeconds _: return Time.time >= co.waitUntil;
@@ -406,10 +403,10 @@ namespace UnityEngine
             }
         }
 
-        static void RunRoutines(bool endOfFrame)
+        static void RunRoutines()
         {
             foreach (var co in routines.ToArray())
-                if (!co.done && Ready(co, endOfFrame)) Advance(co);
+                if (!co.done && Ready(co)) Advance(co);
             routines.RemoveAll(c => c.done);
         }
 
