@@ -35,9 +35,9 @@ public class AutoMoveAndAttack : MonoBehaviour
         {
             return null;
         }
-        // Distance is measured from the object named Done_Player, not from this object. Objects
-        // 10000 or more away are never picked, and when none is picked num stays 0 and the first
-        // found object is returned.
+        // Distance is measured from the object named Done_Player, or from this object once that is
+        // gone. Objects 10000 or more away are never picked, and when none is picked num stays 0
+        // and the first found object is returned.
         float min = 10000;
         float dis = 0;
         int num= 0;
@@ -45,7 +45,7 @@ public class AutoMoveAndAttack : MonoBehaviour
         {
             if (Enemys[i].activeSelf==true)
             {
-                dis = Vector3.Distance(player.transform.position, Enemys[i].transform.position);
+                dis = Vector3.Distance((player != null ? player : gameObject).transform.position, Enemys[i].transform.position);
                 if (dis < min)
                 {
                     min = dis;

@@ -22,7 +22,7 @@ public class BombExplosion : MonoBehaviour
         if (collision.collider.tag=="Asertoid")
         {
             GameObject Explosion = Instantiate(Resources.Load("Prefabs/Explosion"), transform.parent) as GameObject;
-            Explosion.transform.localPosition = gameObject.transform.position;
+            Explosion.transform.position = gameObject.transform.position;
             Destroy(gameObject);
             Debug.LogError(collision.collider.tag);
         }

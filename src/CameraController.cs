@@ -2,8 +2,8 @@
  * Treats the camera's height as its zoom level. The public distance field holds the height and is
  * copied into the camera's y whenever it changes. The pinch handler and the two step methods
  * called by zoom buttons change it. Other handlers pan with the middle mouse button or one finger,
- * or move the camera along its view axis with the scroll wheel. Start places the camera at (0, 10,
- * 5).
+ * or move the camera along its view axis with the scroll wheel. Start places the camera at (0,
+ * distance, 5).
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,7 +29,7 @@ public class CameraController : MonoBehaviour
     void Start()
     {
         currentPan = transform.position;
-        camera.transform.position = new Vector3(0, 10, 5);
+        camera.transform.position = new Vector3(0, distance, 5);
     }
 
     void Update()
@@ -116,7 +116,7 @@ public class CameraController : MonoBehaviour
         if (Input.touchCount == 1)
         {
             //触摸移动状态时候，进行拖动.
-            if (Input.GetTouch(0).phase == TouchPhase.Moved)
+            if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(0).phase == TouchPhase.Began)
             {
                 ////最开始是 开始触屏状态的时候，开始计算第一个触摸点的位置.
                 if (Input.touches[0].phase == TouchPhase.Began)

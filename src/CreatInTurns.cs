@@ -2,7 +2,7 @@
  * Cycles through the first four children of this object in an endless coroutine that starts in
  * Start. Every second one child is activated and tweened over half a second from scale zero to
  * full size. The tween targets are local offsets of +z, +x, -z and -x in turn, while the previous
- * child is hidden and reset to scale zero at the world origin. The object needs at least four
+ * child is hidden and reset to scale zero at the parent's origin. The object needs at least four
  * children, or GetChild throws.
  */
 using DG.Tweening;
@@ -23,9 +23,8 @@ public class CreatInTurns : MonoBehaviour
 
     IEnumerator CreatShields()
     {
-        // The loop never ends: the i == 4 branch sets i back to 0 and the for's i++ turns that
-        // into 1, so the order runs 0, 1, 2, 3, 4, then 1, 2, 3, 4 forever, and the i == 0 branch
-        // with its tween runs only on the first pass.
+        // The loop never ends: the i == 4 branch sets i back to -1 and the for's i++ turns that
+        // into 0, so the order runs 0, 1, 2, 3, 4 forever.
         for (int i = 0; i < 5; i++)
         {
 
@@ -35,10 +34,7 @@ public class CreatInTurns : MonoBehaviour
                 // Child 3 is shrunk to zero before the first cycle, so only child 0 grows into
                 // view at the start.
                 transform.GetChild(3).transform.localScale = Vector3.zero;
-                // The position setters here and below set the world position, while DOLocalMove
-                // moves to a local position; the two match only when the parent sits at the world
-                // origin without rotation or scale.
-                transform.GetChild(3).transform.position = Vector3.zero;
+                transform.GetChild(3).transform.localPosition = Vector3.zero;
                 transform.GetChild(i).transform.DOScale(new Vector3(1, 1, 1), 0.5f);
 
                 transform.GetChild(i).transform.DOLocalMove(new Vector3(0, 0, 1), 0.5f);
@@ -47,14 +43,13 @@ public class CreatInTurns : MonoBehaviour
 
             else if (i == 4)
             {
-                // On later passes child 0 is reactivated at scale zero without a tween, and it is
-                // hidden again when the next step, i = 1, runs.
+                // Child 0 is reactivated at scale zero; the next step, i = 0, grows it again.
                 transform.GetChild(i - 1).gameObject.SetActive(false);
 
                 transform.GetChild(0).transform.localScale = Vector3.zero;
-                transform.GetChild(0).transform.position = Vector3.zero;
+                transform.GetChild(0).transform.localPosition = Vector3.zero;
                 transform.GetChild(0).gameObject.SetActive(true);
-                i = 0;
+                i = -1;
                 //循环起始创建
             }
             else if (i < 4)
@@ -72,7 +67,7 @@ public class CreatInTurns : MonoBehaviour
                         transform.GetChild(i).transform.DOScale(new Vector3(1, 1, 1), 0.5f);
 
                         transform.GetChild(i - 1).transform.localScale = Vector3.zero;
-                        transform.GetChild(i - 1).transform.position = Vector3.zero;
+                        transform.GetChild(i - 1).transform.localPosition = Vector3.zero;
                         break;
 
                     case 2:
@@ -80,7 +75,7 @@ public class CreatInTurns : MonoBehaviour
                         transform.GetChild(i).transform.DOScale(new Vector3(1, 1, 1), 0.5f);
 
                         transform.GetChild(i - 1).transform.localScale = Vector3.zero;
-                        transform.GetChild(i - 1).transform.position = Vector3.zero;
+                        transform.GetChild(i - 1).transform.localPosition = Vector3.zero;
                         break;
 
                     case 3:
@@ -88,7 +83,7 @@ public class CreatInTurns : MonoBehaviour
                         transform.GetChild(i).transform.DOScale(new Vector3(1, 1, 1), 0.5f);
 
                         transform.GetChild(i - 1).transform.localScale = Vector3.zero;
-                        transform.GetChild(i - 1).transform.position = Vector3.zero;
+                        transform.GetChild(i - 1).transform.localPosition = Vector3.zero;
                         break;
 
                     default:

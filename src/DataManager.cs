@@ -391,7 +391,7 @@ public class DataManager : MonoBehaviour
         StreamReader guideFileStream = new StreamReader(new MemoryStream(www.bytes));
         guideArray = ProtoBuf.Serializer.Deserialize<GUIDE_ARRAY>(guideFileStream.BaseStream);
 
-        battleindexFileStream.Close();
+        guideFileStream.Close();
 
         foreach (GUIDE item in guideArray.items)
         {

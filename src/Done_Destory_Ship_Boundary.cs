@@ -33,7 +33,8 @@ public class Done_Destory_Ship_Boundary : MonoBehaviour
 			
 			// Both flags are read from the Done_DestroyByContact on the exiting object's parent,
 			// so asteroids without that component cannot take this branch.
-			if (!other.transform.parent.GetComponent<Done_DestroyByContact> ().rescourceTag
+			if (other.transform.parent.GetComponent<Done_DestroyByContact> () != null
+				&& !other.transform.parent.GetComponent<Done_DestroyByContact> ().rescourceTag
 				&& !other.transform.parent.GetComponent<Done_DestroyByContact> ().collisionTag
 				&& gameController.battleType != 1004
 				&& gameController.battleType != 1002) {

@@ -71,7 +71,7 @@ public class Done_DestroyByContact : MonoBehaviour
 
 		// The key is built as "meteorolite" + 1 + "_explosion_small", which gives
 		// "meteorolite1_explosion_small". The scale is then copied onto that pool prefab, which
-		// all asteroids share.
+		// all asteroids share, so each spawned explosion takes its own asteroid's scale again.
 		explosion = PathologicalGames.PoolManager.Pools ["star"].prefabs [startStr + 1 + endStr].gameObject;
 		explosion.transform.localScale = transform.localScale;
 	}
@@ -87,6 +87,7 @@ public class Done_DestroyByContact : MonoBehaviour
 			transform.DOScale (transform.localScale, UnityEngine.Random.Range (0, 0))
 				.OnComplete (() => {
 				Transform expt = PoolManager.Pools ["star"].Spawn (explosion, transform.position, transform.rotation, transform.parent);										
+				expt.localScale = transform.localScale;
 				PoolManager.Pools ["star"].Despawn (expt, 1);
 						
 				//回收
@@ -122,6 +123,7 @@ public class Done_DestroyByContact : MonoBehaviour
 				//尝试先出现动画，再删掉
 				if (explosion != null) {
 					Transform expt = PoolManager.Pools ["star"].Spawn (explosion, transform.position, transform.rotation, transform.parent);										
+					expt.localScale = transform.localScale;
 					PoolManager.Pools ["star"].Despawn (expt, 1);
 
 				}
@@ -189,6 +191,7 @@ public class Done_DestroyByContact : MonoBehaviour
 				// This explosion is spawned at a fixed 90-degree X rotation, not at the asteroid's
 				// rotation, and returns to the pool after one second.
 				Transform expt = PoolManager.Pools ["star"].Spawn (explosion, transform.position, Quaternion.Euler (new Vector3 (90, 0, 0)), transform.parent);								
+				expt.localScale = transform.localScale;
 				PoolManager.Pools ["star"].Despawn (expt, 1);
 				//回收
 				if (PoolManager.Pools ["star"].IsSpawned (transform)) {
@@ -256,6 +259,7 @@ public class Done_DestroyByContact : MonoBehaviour
 		// does damage.
 		yield return new WaitForSeconds (0.8f);
 		Transform expt = PoolManager.Pools ["star"].Spawn (explosion, transform.position, transform.rotation, transform.parent);								
+		expt.localScale = transform.localScale;
 		PoolManager.Pools ["star"].Despawn (expt, 1);
 		PoolManager.Pools ["star"].Despawn (transform);
 	}

@@ -653,7 +653,7 @@ public class Done_GameController : MonoBehaviour
                     if (existTime == waveTime)
                     {
                         //到达节点开始出流星,每一个节点生成的数量
-                        for (int i1 = 0; i1 < Random.Range(low, high); i1++)
+                        for (int i1 = 0; i1 < SpawanIndex; i1++)
                         {
                             int index = ConstantManager.GetSuitableNumber(typePropertys.ToArray());
 
@@ -698,7 +698,7 @@ public class Done_GameController : MonoBehaviour
                             asteriodObj.transform.GetComponent<Done_DestroyByContact>().ChangeExplosionType();
 
 
-                            if (typeMethod[0] == 0)
+                            if (typeMethod[index] == 0)
                             {
                                 asteriodObj.transform.GetComponent<Done_DestroyByContact>().explosionTag = false;
                                 asteriodObj.transform.GetComponent<Done_DestroyByContact>().rescourceExpandTag = false;
@@ -761,6 +761,11 @@ public class Done_GameController : MonoBehaviour
                             int.Parse(numberProperty[waveIndex].Split(',')[1]));
                         low = int.Parse(numberProperty[waveIndex].Split(',')[0]);
                         high = int.Parse(numberProperty[waveIndex].Split(',')[1]);
+                        if (existTime < waveTime)
+                        {
+                            yield return new WaitForSecondsRealtime(waitMills);
+                            existTime += 1;
+                        }
                     }
                 }
 
@@ -882,7 +887,7 @@ public class Done_GameController : MonoBehaviour
                 battleOjb.transform.Find("Button").GetComponent<Button>().onClick.AddListener(() =>
                 {
                     //循环动画
-                    battleTween.SetAutoKill();
+                    battleTween.Kill();
                     battleOjb.transform.Find("TimeMask").gameObject.SetActive(false);
                     battleOjb.transform.Find("Button").gameObject.SetActive(false);
                     
@@ -1457,7 +1462,7 @@ public class Done_GameController : MonoBehaviour
                         if (!string.IsNullOrEmpty(item.TargetId[j]) &&
                             PlayerData.GetInstance().CheckSkillIsUnlock(int.Parse(item.TargetId[j])))
                         {
-                            switch (item.TargetId[0])
+                            switch (item.TargetId[j])
                             {
                                 case "1001":
                                     if (item.Parameter == 1)
@@ -1761,12 +1766,12 @@ public class Done_GameController : MonoBehaviour
                 0,
                 DateTime.Now.ToString(CultureInfo.CurrentCulture),
                 DateTime.Now.ToString(CultureInfo.InvariantCulture));
-            _lastWaveScore = PlayerData.GetInstance().SingleGameScore;
+            _lastWaveScore = new BattleScoreEntity(null, PlayerData.GetInstance().SingleGameScore.score, null, null);
             _currentScore = PlayerData.GetInstance().SingleGameScore;
         }
         else
         {
-            _lastWaveScore = PlayerData.GetInstance().SingleGameScore;
+            _lastWaveScore = new BattleScoreEntity(null, PlayerData.GetInstance().SingleGameScore.score, null, null);
             _currentScore = PlayerData.GetInstance().SingleGameScore;
         }
 
@@ -1841,9 +1846,9 @@ public class Done_GameController : MonoBehaviour
         }
     }
 
-    public void UAVOutbreak()
+    public void UAVOutbreak(int total)
     {
-        this.InvokeRepeating("CreatUAV", 0f, 0.2f);
+        this.StartCoroutine(CreatUAV(total));
     }
 
     public IEnumerator DiffusionShield()

@@ -123,7 +123,7 @@ public class Done_Mover : MonoBehaviour
 
             }
             //最后一个销毁
-            if (transform.localPosition.Equals(m_BLine[m_BLine.Length - 1]))
+            if (transform.localPosition == m_BLine[m_BLine.Length - 1])
             {
                 Destroy(gameObject);
             }
@@ -197,7 +197,7 @@ public class Done_Mover : MonoBehaviour
     {
         Vector3 zAxis = (end - start).normalized;
         Vector3 yAxis;
-        yAxis = new Vector3(1, 0, -(zAxis.x + zAxis.y) / zAxis.z).normalized;
+        yAxis = zAxis.z != 0 ? new Vector3(1, 0, -(zAxis.x + zAxis.y) / zAxis.z).normalized : Vector3.forward;
         Vector3 xAxis = Vector3.Cross(zAxis, yAxis).normalized;
         m_AxisX = xAxis;
         m_AxisY = yAxis;
@@ -207,7 +207,7 @@ public class Done_Mover : MonoBehaviour
     void RandomPoint(Vector3 start, Vector3 end, float length)
     {
         //防止劣质曲线
-        if (length < m_OriLength * 0.3f)
+        if (length <= m_OriLength * 0.3f)
         {
             return;
         }

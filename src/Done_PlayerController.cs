@@ -33,25 +33,25 @@ public class Done_PlayerController : MonoBehaviour
         {
             vec = new Vector3(boundary.xMax, vec.y, vec.z);
             transform.localPosition = vec;
-            transform.rotation = new Quaternion(0, 0, 0, 0);
+            transform.rotation = Quaternion.identity;
         }
         if (transform.localPosition.x <= boundary.xMin)
         {
             vec = new Vector3(boundary.xMin, vec.y, vec.z);
             transform.localPosition = vec;
-            transform.rotation = new Quaternion(0, 0, 0, 0);
+            transform.rotation = Quaternion.identity;
         }
         if (transform.localPosition.z >= boundary.zMax)
         {
             vec = new Vector3(vec.x, vec.y, boundary.zMax);
             transform.localPosition = vec;
-            transform.rotation = new Quaternion(0, 0, 0, 0);
+            transform.rotation = Quaternion.identity;
         }
         if (transform.localPosition.z <= boundary.zMin)
         {
             vec = new Vector3(vec.x, vec.y, boundary.zMin);
             transform.localPosition = vec;
-            transform.rotation = new Quaternion(0, 0, 0, 0);
+            transform.rotation = Quaternion.identity;
         }
     }
     //飞船运动完成事件
@@ -115,7 +115,7 @@ public class Done_PlayerController : MonoBehaviour
         }
         if (Input.touchCount == 1)
         {
-            if (Input.GetTouch(0).phase == TouchPhase.Moved)
+            if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(0).phase == TouchPhase.Began)
             {
                 if (Input.touches[0].phase == TouchPhase.Began)
                 {

@@ -67,7 +67,11 @@ public class Done_ShootMove : MonoBehaviour
         #region 回归
         if(existTime > 6)
         {
-            if(Vector3.Distance(gameObject.transform.position, player.transform.position) > 0.5)
+            if (player == null)
+            {
+                Destroy(playerPos);
+            }
+            else if(Vector3.Distance(gameObject.transform.position, player.transform.position) > 0.5)
             {
                 transform.position = Vector3.MoveTowards(transform.position, player.transform.position, 0.1f);
             }

@@ -217,6 +217,7 @@ public class GameSettingDialog : MonoBehaviour
             fullBk.transform.GetComponent<Image>().color = new Color(0, 0, 0, 220 / 255f);
             _giveUpButton = _gameButton.transform.Find("GiveUpButon").GetComponent<Button>();
             _goOnButton = _gameButton.transform.Find("GoOnButton").GetComponent<Button>();
+            _giveUpButton.gameObject.SetActive(true);
             //放弃按钮监听
             _giveUpButton.onClick.RemoveAllListeners();
             // Give up closes the dialog, goes to the start object and calls CardBack with 0.5f for

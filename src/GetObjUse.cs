@@ -782,7 +782,8 @@ public class GetObjUse : MonoBehaviour
     {
         if (PlayerData.GetInstance().GetCardGainEntityDictionary().Count > 0)
         {
-            if (list.Contains(PlayerData.GetInstance().GetCardGainEntityDictionary().ElementAt(cardIndex).Value))
+            if (list.Contains(PlayerData.GetInstance().GetCardGainEntityDictionary().ElementAt(cardIndex).Value)
+                && list.Count < PlayerData.GetInstance().GetCardGainEntityDictionary().Count)
             {
                 cardIndex = ConstantManager.GetSuitableNumber(randomCardList.ToArray());
                 CheckCardIsAdd(cardIndex, cardGainEntities, randomCardList);

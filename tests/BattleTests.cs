@@ -1,6 +1,7 @@
 // Job 6, the battle: countdown, waves from the difficulty table, the Wall moving, victory and the next
 // level with the chapter unlock, defeat with revive by ad or restart with the rank list.
 using System.Linq;
+using PathologicalGames;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -28,10 +29,13 @@ public class BattleTests
 
         GameScene.Tap(button.gameObject);
         var success = scene.jiesuan.transform.Find("success");
+        var digits = success.Find("shoudai/JumpText/ImageList");
         GameScene.Until(() => success.gameObject.activeInHierarchy, 5f, "the victory screen");
+        // The number counts up from the score the battle started with.
+        var shown = string.Concat(GameScene.Children(digits).Select(t => t.GetComponent<UnityEngine.UI.Image>().sprite.name));
+        Assert.True(int.Parse(shown) < (int) scene.controller._currentScore.score, shown);
         UnityHost.Run(1.1f);
         var score = ((int) scene.controller._currentScore.score).ToString();
-        var digits = success.Find("shoudai/JumpText/ImageList");
         Assert.Equal(score.Substring(score.Length - 1), digits.GetChild(6).GetComponent<UnityEngine.UI.Image>().sprite.name);
         Assert.Equal(score.Length, GameScene.Children(digits).Count(t => t.gameObject.activeSelf));
         GameScene.Tap(success, "NextButton");
@@ -40,6 +44,21 @@ public class BattleTests
         Assert.Equal(9, PlayerData.GetInstance().StarArriveIndex);
         Assert.True(scene.battlePre.activeInHierarchy);
         Assert.Equal("2-1", scene.battlePre.transform.Find("Top/text").GetComponent<TextMeshProUGUI>().text);
+        scene.NoExceptions();
+    }
+
+    [Fact]
+    public void Wave_EachAsteroidTakesTheMethodOfItsDrawnType()
+    {
+        var scene = GameScene.LoadSeen();
+        foreach (var wave in scene.dataManager.asteriodidifficults.Values)
+        {
+            wave.typeProperty = "1,0,1;2,100,0";
+        }
+        PoolManager.Pools["star"].prefabs["planet_belt_05"].GetComponent<Done_DestroyByContact>().collisionTag = true;
+        scene.StartLevel();
+        GameScene.Until(() => Spawned(scene) > 0, 3f, "the first wave");
+        Assert.All(GameScene.Children(scene.asteroids.transform), t => Assert.False(t.GetComponent<Done_DestroyByContact>().collisionTag));
         scene.NoExceptions();
     }
 

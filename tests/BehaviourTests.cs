@@ -53,13 +53,17 @@ public class BehaviourTests : System.IDisposable
         Assert.Contains(end.x, new[] { 0f, 1f, 2f, 3f });
     }
 
-    [Fact]
-    public void Mover_Bezier_WalksToItsTargetAndIsDestroyedThere()
+    // Also a target level with the start, and the start itself.
+    [Theory]
+    [InlineData(2, -8)]
+    [InlineData(3, 10)]
+    [InlineData(0, 10)]
+    public void Mover_Bezier_WalksToItsTargetAndIsDestroyedThere(float x, float z)
     {
         var asteroid = At("asteroid", new Vector3(0, 0, 10));
         var mover = asteroid.AddComponent<Done_Mover>();
         UnityHost.Step(0.02f);
-        var target = new Vector3(2, 0, -8);
+        var target = new Vector3(x, 0, z);
         mover.GenerateTargertPisition(target);
         GameScene.Until(() => asteroid.transform.position == target, 60f, "the path's end");
         UnityHost.Step(0.02f);
@@ -120,11 +124,13 @@ public class BehaviourTests : System.IDisposable
         UnityHost.Step(0.02f);
         UnityHost.Run(0.7f);
         AssertNear(new Vector3(0, 0, 1), shields.transform.GetChild(0).localPosition);
-        var order = new[] { 0, 1, 2, 3, 0, 1 };
+        // Step 4 shows child 0 at scale zero, the next pass grows it again.
+        var order = new[] { 0, 1, 2, 3, 0, 0, 1 };
         for (int k = 0; k < order.Length; k++)
         {
             UnityHost.Run(k == 0 ? 0f : 1f);
             Assert.Equal(new[] { order[k] }, Enumerable.Range(0, 4).Where(i => shields.transform.GetChild(i).gameObject.activeSelf));
+            AssertNear(k == 4 ? Vector3.zero : Vector3.one, shields.transform.GetChild(order[k]).localScale);
         }
         AssertNear(new Vector3(1, 0, 0), shields.transform.GetChild(1).localPosition);
     }
@@ -221,6 +227,7 @@ public class BehaviourTests : System.IDisposable
     {
         UnityHost.RegisterResource("Prefabs/Explosion", UnityHost.Prefab("Explosion"));
         var bombs = new GameObject("Bombs");
+        bombs.transform.position = new Vector3(1, 0, 0);
         var bomb = GameScene.Node(bombs, "bomb", typeof(BombExplosion));
         bomb.transform.position = new Vector3(2, 0, 3);
         var wall = new GameObject("Wall", typeof(BoxCollider));
@@ -233,7 +240,7 @@ public class BehaviourTests : System.IDisposable
         bomb.SendMessage("OnCollisionEnter", new Collision(rock));
         UnityHost.Step(0.02f);
         Assert.True(bomb == null);
-        Assert.Equal(new Vector3(2, 0, 3), bombs.transform.Find("Explosion(Clone)").localPosition);
+        Assert.Equal(new Vector3(2, 0, 3), bombs.transform.Find("Explosion(Clone)").position);
     }
 
     static GameObject Asteroid(bool resource)

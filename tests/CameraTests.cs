@@ -60,6 +60,7 @@ public class CameraTests : System.IDisposable
     [Fact]
     public void ZoomButtons_TapStepsHalfAUnit()
     {
+        AssertHeight(20f);
         GameScene.Tap(raise.gameObject);
         AssertHeight(20.5f);
         GameScene.Tap(lower.gameObject);

@@ -22,6 +22,9 @@ public class CardEffectTests
             Card(CardTypeEnum.SkillType, "1002", 2), Card(CardTypeEnum.SkillType, "1001", 1),
             Card(CardTypeEnum.SkillRockGenerate, null, 1),
         };
+        // A skill card for two unlocked skills raises each of them.
+        cards[2].TargetId = new[] { "1002", "1004" };
+        player.AddToUnlockShieldSkillItem(player.GetShieldSkillItemById(1004));
         player.GetCardGainEntityDictionary().Clear();
         foreach (var card in cards)
         {
@@ -39,6 +42,7 @@ public class CardEffectTests
             Assert.Equal(shields[1003].oriShieldSpeed, shields[1003].shieldSpeed);
             Assert.Equal(skills["1002"].oriTime + 2, skills["1002"].time);
             Assert.Equal((int) skills["1002"].time, player.allShieldSkillItems[1002].CurrentTime);
+            Assert.Equal(skills["1004"].oriTime + 2, skills["1004"].time);
             Assert.Equal(skills["1001"].oriWidth, skills["1001"].width);
             scene.controller.StartBattle(0, 1001);
         }

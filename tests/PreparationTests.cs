@@ -44,6 +44,21 @@ public class PreparationTests
     }
 
     [Fact]
+    public void Preparation_DealsThreeCardsFromAPoolOfTwo()
+    {
+        var scene = GameScene.LoadSeen();
+        var cards = PlayerData.GetInstance().GetCardGainEntityDictionary();
+        foreach (var id in cards.Keys.Skip(2).ToList())
+        {
+            cards.Remove(id);
+        }
+        scene.OpenPreparation();
+        var dealt = scene.battlePre.transform.Find("Bottom/Positive");
+        Assert.All(GameScene.Children(dealt), card => Assert.True(card.gameObject.activeSelf));
+        scene.NoExceptions();
+    }
+
+    [Fact]
     public void Preparation_LaterChapterDealsItsExtraCardsIntoTheOwnedGains()
     {
         var scene = GameScene.Build();

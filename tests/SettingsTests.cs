@@ -67,6 +67,11 @@ public class SettingsTests
         var dialog = scene.canvas.transform.Find("SettingDialog");
         dialog.GetComponent<GameSettingDialog>().Show(2);
         Assert.False(dialog.Find("GameButton/GiveUpButon").gameObject.activeSelf);
+        // The in-game settings (1) always offer give up.
+        dialog.GetComponent<GameSettingDialog>().Show(1);
+        Assert.True(dialog.Find("GameButton/GiveUpButon").gameObject.activeSelf);
+        dialog.GetComponent<GameSettingDialog>().Show(2);
+        Assert.False(dialog.Find("GameButton/GiveUpButon").gameObject.activeSelf);
         GameScene.Tap(dialog, "GameButton/GoOnButton");
 
         ES3.Save<int>(ConstantManager.FIRSTCHALLENGE, 1);

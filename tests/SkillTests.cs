@@ -1,5 +1,6 @@
 // Job 8, skills during battle: StartHeroTime for each skill id the code handles, and a skill ball
 // picked up becomes an icon that starts its skill.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -49,6 +50,16 @@ public class SkillTests
 
         scene.controller.StartHeroTime(Skill(1012));
         Assert.Equal(3, scene.controller.creatPoint.transform.childCount);
+        scene.NoExceptions();
+    }
+
+    [Fact]
+    public void UavOutbreak_LaunchesItsNumberOfUavs()
+    {
+        var scene = Battle();
+        scene.controller.UAVOutbreak(3);
+        UnityHost.Run(1f);
+        Assert.Equal(3, GameScene.Children(scene.shipBattle.transform).Count(t => t.name == "UAVShoot(Clone)"));
         scene.NoExceptions();
     }
 
