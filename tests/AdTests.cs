@@ -1,4 +1,4 @@
-// Job 10, the ad reward: SetMessage reaches the SDK stand-in, whose answer reaches FromAndroidADResulg.
+// The ad reward: SetMessage reaches the SDK stand-in, whose answer reaches FromAndroidADResulg.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

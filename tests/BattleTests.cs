@@ -1,4 +1,4 @@
-// Job 6, the battle: countdown, waves from the difficulty table, the Wall moving, victory and the next
+// The battle: countdown, waves from the difficulty table, the Wall moving, victory and the next
 // level with the chapter unlock, defeat with revive by ad or restart with the rank list.
 using System.Linq;
 using PathologicalGames;

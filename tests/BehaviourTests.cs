@@ -1,4 +1,4 @@
-// Job 14, object behaviours: movers, rotators, shield pieces, shots, bombs, timed destruction, the
+// Object behaviours: movers, rotators, shield pieces, shots, bombs, timed destruction, the
 // wall push, the screen shake, the background scroll and the claw loop.
 using System.Linq;
 using System.Reflection;

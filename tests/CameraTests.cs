@@ -1,4 +1,4 @@
-// Job 11, the camera: zoom buttons (tap and long press), pinch, one-finger pan and the scroll wheel,
+// The camera: zoom buttons (tap and long press), pinch, one-finger pan and the scroll wheel,
 // and the zoom limits 14 and 48.
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,4 +1,4 @@
-// Job 2, chapter choice: the chapter dialog opens and closes, and an unlocked chapter is picked.
+// Chapter choice: the chapter dialog opens and closes, and an unlocked chapter is picked.
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// Job 7, collisions: asteroid against shield and ship, resource asteroids, the boundary, the health zone.
+// Collisions: asteroid against shield and ship, resource asteroids, the boundary, the health zone.
 using System.Linq;
 using PathologicalGames;
 using TMPro;

@@ -34,7 +34,7 @@ public class GameScene
     }
 
     /// <summary>
-    /// A start after the tutorial with every first-time hint already seen, so no hint stops a job.
+    /// A start after the tutorial with every first-time hint already seen, so no hint stops a test.
     /// </summary>
     public static GameScene LoadSeen(string saveDir = null)
     {

@@ -1,4 +1,4 @@
-// Job 5, battle preparation: three weighted cards, pick one (or all three after an ad), extra cards
+// Battle preparation: three weighted cards, pick one (or all three after an ad), extra cards
 // for a later chapter, the owned-gains box, shield choice, skill buttons with cool-down, start.
 using System.Linq;
 using TMPro;

@@ -1,5 +1,5 @@
-// Rules under several jobs: the weighted pick ConstantManager.GetSuitableNumber and the ship HP clamp
-// in PlayerData.AddShipHpValue.
+// Rules that several parts of the game rest on: the weighted pick ConstantManager.GetSuitableNumber
+// and the ship HP clamp in PlayerData.AddShipHpValue.
 using System.Linq;
 using UnityEngine;
 using Xunit;

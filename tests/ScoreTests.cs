@@ -1,4 +1,4 @@
-// Job 9, the score: each battle's score is saved once and the rank list keeps the top ten.
+// The score: each battle's score is saved once and the rank list keeps the top ten.
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;

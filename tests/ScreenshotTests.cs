@@ -1,4 +1,4 @@
-// Job 15, the screenshot key: F9 makes GetObjUse ask ScreenCapture for a .png.
+// The screenshot key: F9 makes GetObjUse ask ScreenCapture for a .png.
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Job 3, the settings dialog: toggles saved and read back on the next start; give up and continue in battle.
+// The settings dialog: toggles saved and read back on the next start; give up and continue in battle.
 using TMPro;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Job 13, choosing a shield: SheildDragHandler on sibling shield images named by shield id.
+// Choosing a shield: SheildDragHandler on sibling shield images named by shield id.
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// Job 12, the ship: moved by one finger (FixedUpdate → FingerMove) and kept inside its Done_Boundary.
+// The ship: moved by one finger (FixedUpdate → FingerMove) and kept inside its Done_Boundary.
 using UnityEngine;
 using Xunit;
 

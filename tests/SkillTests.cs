@@ -1,4 +1,4 @@
-// Job 8, skills during battle: StartHeroTime for each skill id the code handles, and a skill ball
+// Skills during battle: StartHeroTime for each skill id the code handles, and a skill ball
 // picked up becomes an icon that starts its skill.
 using System.Linq;
 using UnityEngine;

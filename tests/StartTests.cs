@@ -1,4 +1,4 @@
-// Job 1, the start: DataManager loads the ten tables, fills PlayerData and opens the main screen
+// The start: DataManager loads the ten tables, fills PlayerData and opens the main screen
 // with the first-run defaults.
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// Job 4, the tutorial: the first StartGame runs the guided battle; tapping through its texts runs its
+// The tutorial: the first StartGame runs the guided battle; tapping through its texts runs its
 // three phases; at its end FIRSTCHALLENGE is saved and the game goes on to the battle preparation.
 using TMPro;
 using UnityEngine;
