@@ -127,12 +127,12 @@ public class DataManager : MonoBehaviour
         {
             if (allTextEditorsDictionary != null)
             {
-                allTextEditorsDictionary.Add(item.codename.ToString(), item);
+                allTextEditorsDictionary.Add(item.codename, item);
             }
             else
             {
                 allTextEditorsDictionary = new Dictionary<string, TEXT_EDITOR>();
-                allTextEditorsDictionary.Add(item.codename.ToString(), item);
+                allTextEditorsDictionary.Add(item.codename, item);
             }
         }
         shipAttributeFileStream.Close();
@@ -183,7 +183,7 @@ public class DataManager : MonoBehaviour
             // Each skill row becomes a ShieldSkillItem whose name comes from the text table, or
             // null if the text is missing. The item is registered in PlayerData before the shield
             // section, which looks skills up there by id.
-            ShieldSkillItem tempItem=new ShieldSkillItem((int)item.skillID, ConstantManager.GetLanguageTextIsExist(allTextEditorsDictionary, item.skillname.ToString()), "", (int)item.time, 0, item.icon,false);  
+            ShieldSkillItem tempItem=new ShieldSkillItem((int)item.skillID, ConstantManager.GetLanguageTextIsExist(allTextEditorsDictionary, item.skillname), "", (int)item.time, 0, item.icon,false);  
 
             
             PlayerData.GetInstance().AddAllShieldSkillItem(tempItem);

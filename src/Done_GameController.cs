@@ -492,7 +492,7 @@ public class Done_GameController : MonoBehaviour
             case 1009:
                 initialShieldObj.SetActive(false);
                 GameObject circle =
-                    CreatNewSkillShield(dataManager.battleskilllistsDictionary["1009"].vfx + "");
+                    CreatNewSkillShield(dataManager.battleskilllistsDictionary["1009"].vfx);
                 circle.transform.localScale = new Vector3(dataManager.battleskilllistsDictionary["1009"].width,
                     dataManager.battleskilllistsDictionary["1009"].width,
                     dataManager.battleskilllistsDictionary["1009"].width);
@@ -501,7 +501,7 @@ public class Done_GameController : MonoBehaviour
             case 1012:
                 CreatMarkPoint((int) (dataManager.battleskilllistsDictionary["1012"].number +
                                       dataManager.battleskilllistsDictionary["1012"].markPoint),
-                    dataManager.battleskilllistsDictionary["1012"].vfx + "");
+                    dataManager.battleskilllistsDictionary["1012"].vfx);
                 HeroTime(creatPoint.transform, ShipSkillType.nothingToDoTag, item);
                 break;
             case 1016://一次性护盾
@@ -577,7 +577,7 @@ public class Done_GameController : MonoBehaviour
 
         waveIndex = ConstantManager.GetSuitableNumber(numberProperts.ToArray());
 
-        SpawanIndex = (int) Random.Range(int.Parse(numberProperty[waveIndex].Split(',')[0]),
+        SpawanIndex = Random.Range(int.Parse(numberProperty[waveIndex].Split(',')[0]),
             int.Parse(numberProperty[waveIndex].Split(',')[1]));
         int low = int.Parse(numberProperty[waveIndex].Split(',')[0]);
         int high = int.Parse(numberProperty[waveIndex].Split(',')[1]);
@@ -757,7 +757,7 @@ public class Done_GameController : MonoBehaviour
 
                         waveIndex = ConstantManager.GetSuitableNumber(numberProperts.ToArray());
 
-                        SpawanIndex = (int) Random.Range(int.Parse(numberProperty[waveIndex].Split(',')[0]),
+                        SpawanIndex = Random.Range(int.Parse(numberProperty[waveIndex].Split(',')[0]),
                             int.Parse(numberProperty[waveIndex].Split(',')[1]));
                         low = int.Parse(numberProperty[waveIndex].Split(',')[0]);
                         high = int.Parse(numberProperty[waveIndex].Split(',')[1]);
@@ -955,11 +955,11 @@ public class Done_GameController : MonoBehaviour
         {
             ConstantManager.ClaeaTransform(_player);
             transform.Find("ShipHpBoundary").Find("arc2").gameObject.SetActive(false);
-            Object hit_effect1 = Resources.Load("Prefabs/defense1_explosion_big") as GameObject;
+            GameObject hit_effect1 = Resources.Load("Prefabs/defense1_explosion_big") as GameObject;
 
             transform.Find("ShipHpBoundary").Find("arc2").gameObject.SetActive(false);
 
-            GameObject hit_effect = Instantiate(hit_effect1 as GameObject,
+            GameObject hit_effect = Instantiate(hit_effect1,
                 LeftHpObj.transform.localPosition,
                 LeftHpObj.transform.Find("Image").localRotation,
                 LeftHpObj.transform.Find("explosions"));
@@ -1709,7 +1709,7 @@ public class Done_GameController : MonoBehaviour
 
     void HeroTime(Transform skillOjb, int type, ShieldSkillItem item)
     {
-        _player.DOScale(new Vector3(1, 1, 1), (int) item.CurrentTime).OnComplete(() =>
+        _player.DOScale(new Vector3(1, 1, 1), item.CurrentTime).OnComplete(() =>
         {
             skillConditionTrigerTag = true;
             _canCollect = true;
@@ -1861,7 +1861,7 @@ public class Done_GameController : MonoBehaviour
             {
                 yield break;
             }
-            GameObject diffusion = CreatNewSkillShield(dataManager.battleskilllistsDictionary["1015"].vfx + "");
+            GameObject diffusion = CreatNewSkillShield(dataManager.battleskilllistsDictionary["1015"].vfx);
             diffusion.transform.localScale = new Vector3(0, 0, 0);
 
             diffusion.transform.DOScale(new Vector3(1f, 1f, 1f), 2 / speed);
@@ -2361,11 +2361,11 @@ public class Done_GameController : MonoBehaviour
         {
             ConstantManager.ClaeaTransform(_player);
             transform.Find("ShipHpBoundary").Find("arc2").gameObject.SetActive(false);
-            Object hit_effect1 = Resources.Load("Prefabs/defense1_explosion_big") as GameObject;
+            GameObject hit_effect1 = Resources.Load("Prefabs/defense1_explosion_big") as GameObject;
 
             transform.Find("ShipHpBoundary").Find("arc2").gameObject.SetActive(false);
 
-            GameObject hit_effect = Instantiate(hit_effect1 as GameObject,
+            GameObject hit_effect = Instantiate(hit_effect1,
                 LeftHpObj.transform.localPosition,
                 LeftHpObj.transform.Find("Image").localRotation,
                 LeftHpObj.transform.Find("explosions"));

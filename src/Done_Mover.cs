@@ -183,7 +183,7 @@ public class Done_Mover : MonoBehaviour
         var path = new Vector3[segmentNum];
         for (int i = 1; i <= segmentNum; i++)
         {
-            var t = (float)i / (float)segmentNum;
+            var t = (float)i / segmentNum;
             var pixel = CalculateCubicBezierPoint(t, startPoint, controlPoint, endPoint);
             path[i - 1] = pixel;
             Debug.Log(path[i - 1]);

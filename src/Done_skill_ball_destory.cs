@@ -97,7 +97,7 @@ public class Done_skill_ball_destory : MonoBehaviour
     private void SetLineSize(Transform otherTransform)
     {
         Transform t = PoolManager.Pools["star"].prefabs["Line"];
-        Transform tt = (Transform)PoolManager.Pools["star"].Spawn(t, gameController.transform.Find("InitObj"));
+        Transform tt = PoolManager.Pools["star"].Spawn(t, gameController.transform.Find("InitObj"));
         tt.transform.position = gameController._player.position;
 
         ParticleSystem.MainModule helper = tt.transform.Find("x").GetComponent<ParticleSystem>().main;

@@ -447,7 +447,7 @@ public class GetObjUse : MonoBehaviour
                     if (battlePre.transform.Find("SheildItemList").Find(tempEntity.TargetId[0]) != null)
                         DOTweenModuleUI
                             .DOFillAmount(
-                                battlePre.transform.Find("SheildItemList").Find(tempEntity.TargetId[0].ToString())
+                                battlePre.transform.Find("SheildItemList").Find(tempEntity.TargetId[0])
                                     .transform.Find("process")
                                     .GetComponent<Image>(), 0, tempSheildItem.CurrentTime);
                 }
@@ -561,7 +561,7 @@ public class GetObjUse : MonoBehaviour
                 if (null != battlePre.transform.Find("SheildItemList").Find(checkdGainEntity.TargetId[0]))
                     DOTweenModuleUI
                         .DOFillAmount(
-                            battlePre.transform.Find("SheildItemList").Find(checkdGainEntity.TargetId[0].ToString())
+                            battlePre.transform.Find("SheildItemList").Find(checkdGainEntity.TargetId[0])
                                 .transform.Find("process")
                                 .GetComponent<Image>(), 0, tempSheildItem.CurrentTime);
             }
