@@ -304,10 +304,7 @@ public class DataManager : MonoBehaviour
         {
             yield return null;
         }
-        // This block keeps the MemoryStream in a local variable, but it reads the same way as the
-        // other blocks.
-        MemoryStream battleindexms = new MemoryStream(www.bytes);
-        StreamReader battleindexFileStream = new StreamReader(battleindexms);
+        StreamReader battleindexFileStream = new StreamReader(new MemoryStream(www.bytes));
         BattleindexArray = ProtoBuf.Serializer.Deserialize<BATTLEINDEX_ARRAY>(battleindexFileStream.BaseStream);
 
         battleindexFileStream.Close();

@@ -320,8 +320,7 @@ public class Done_GameController : MonoBehaviour
             new Vector3(0, 0, 0), 1
         ).SetLoops(picture).OnStepComplete(() =>
         {
-            int picture1 = --picture;
-            countdown.GetComponent<Image>().sprite = Resources.Load<Sprite>("Package/RoomImage/" + picture1);
+            countdown.GetComponent<Image>().sprite = Resources.Load<Sprite>("Package/RoomImage/" + --picture);
         }).OnComplete(() =>
         {
             _player.GetComponent<Lean.Touch.LeanDragTranslate>().enabled = true;
@@ -529,8 +528,6 @@ public class Done_GameController : MonoBehaviour
 
     private IEnumerator ExistTime()
     {
-        var itemIndex = 0;
-        List<string> arrivedList;
         var typePropertys = new List<int>();
         List<int> typeValues = new List<int>();
         List<int> typeMethod = new List<int>();
@@ -541,7 +538,6 @@ public class Done_GameController : MonoBehaviour
 
         waveTime = int.Parse(currentAsteriodidifficult.nextArea + "");
 
-        arrivedList = new List<string>();
         var typePropertyList = currentAsteriodidifficult.typeProperty.Split(';').ToList();
         typePropertys.Clear();
         typeValues.Clear();
@@ -579,8 +575,6 @@ public class Done_GameController : MonoBehaviour
 
         SpawanIndex = Random.Range(int.Parse(numberProperty[waveIndex].Split(',')[0]),
             int.Parse(numberProperty[waveIndex].Split(',')[1]));
-        int low = int.Parse(numberProperty[waveIndex].Split(',')[0]);
-        int high = int.Parse(numberProperty[waveIndex].Split(',')[1]);
 
         while (continueTag)
         {
@@ -715,17 +709,16 @@ public class Done_GameController : MonoBehaviour
                     }
                     else
                     {
-                        itemIndex++;
                         dataManager.asteriodidifficults.TryGetValue(currentAsteriodidifficult.ID + 1 + "",
                             out currentAsteriodidifficult);
 
                         waveTime = int.Parse(currentAsteriodidifficult.nextArea + "");
 
-                        var typePropertyList1 = currentAsteriodidifficult.typeProperty.Split(';').ToList();
+                        typePropertyList = currentAsteriodidifficult.typeProperty.Split(';').ToList();
                         typePropertys.Clear();
                         typeValues.Clear();
                         typeMethod.Clear();
-                        foreach (var item in typePropertyList1)
+                        foreach (var item in typePropertyList)
                         {
                             if (!string.IsNullOrEmpty(item))
                             {
@@ -759,8 +752,6 @@ public class Done_GameController : MonoBehaviour
 
                         SpawanIndex = Random.Range(int.Parse(numberProperty[waveIndex].Split(',')[0]),
                             int.Parse(numberProperty[waveIndex].Split(',')[1]));
-                        low = int.Parse(numberProperty[waveIndex].Split(',')[0]);
-                        high = int.Parse(numberProperty[waveIndex].Split(',')[1]);
                         if (existTime < waveTime)
                         {
                             yield return new WaitForSecondsRealtime(waitMills);
@@ -1004,9 +995,8 @@ public class Done_GameController : MonoBehaviour
                         new Vector3(0, 0, 0), 1
                     ).SetLoops(5).OnStepComplete(() =>
                     {
-                        int picture1 = --picture;
                         middle.Find("Image").GetComponent<Image>().sprite =
-                            Resources.Load<Sprite>("Package/RoomImage/" + picture1);
+                            Resources.Load<Sprite>("Package/RoomImage/" + --picture);
                     }).OnComplete(() =>
                     {
                         Transform reStart = BattleJieSuan.transform.Find("reStart");
@@ -2025,7 +2015,7 @@ public class Done_GameController : MonoBehaviour
         {
             var _getentry_x = Random.Range(-500, 500);
             var _getentry_z = Random.Range(400, 1200);
-            var obj = (GameObject) Instantiate(Resources.Load("Prefabs/planet_belt_01"),
+            Instantiate(Resources.Load("Prefabs/planet_belt_01"),
                 new Vector3(_getentry_x / 100f, 0, _getentry_z / 100f), Quaternion.identity, asteros.transform);
             yield return new WaitForSeconds(0.5f);
         }
@@ -2410,9 +2400,8 @@ public class Done_GameController : MonoBehaviour
                         new Vector3(0, 0, 0), 1
                     ).SetLoops(5).OnStepComplete(() =>
                     {
-                        int picture1 = --picture;
                         middle.Find("Image").GetComponent<Image>().sprite =
-                            Resources.Load<Sprite>("Package/RoomImage/" + picture1);
+                            Resources.Load<Sprite>("Package/RoomImage/" + --picture);
                     }).OnComplete(() =>
                     {
                         Transform reStart = BattleJieSuan.transform.Find("reStart");

@@ -112,8 +112,7 @@ public class Done_Rotation : MonoBehaviour
 
     public void GetShieldType()
     {
-        string helper = gameObject.name;
-        switch (helper)
+        switch (gameObject.name)
         {
             case "RotationSheild_shun":
                 ShiledItemID = SheildMovementType.Shild_Shun;

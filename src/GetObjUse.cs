@@ -60,8 +60,6 @@ public class GetObjUse : MonoBehaviour
 
         if (dataCanvas != null)
         {
-            var tempA = dataCanvas.transform.Find("StartObj").Find("mainScreen");
-
             dataCanvas.transform.Find("battle_explain").gameObject.transform.Find("Button").Find("Image")
                 .DOScale(new Vector3(0.8f, 0.8f, 0.8f), 1.5f).SetLoops(-1, LoopType.Yoyo);
             dataCanvas.transform.Find("strengthen_fittings").gameObject.transform.Find("Button").Find("Image")
@@ -746,7 +744,6 @@ public class GetObjUse : MonoBehaviour
             CardBack(bottom, "card_1", 0.5f);
             CardBack(bottom, "card_2", 0.5f);
             CardBack(bottom, "card_3", 0.5f);
-            var tempShieldItems = new List<ShieldItem>();
         }
     }
 
