@@ -36,8 +36,8 @@ public class Done_Destory_Ship_Boundary : MonoBehaviour
 			if (other.transform.parent.GetComponent<Done_DestroyByContact> () != null
 				&& !other.transform.parent.GetComponent<Done_DestroyByContact> ().rescourceTag
 				&& !other.transform.parent.GetComponent<Done_DestroyByContact> ().collisionTag
-				&& gameController.battleType != 1004
-				&& gameController.battleType != 1002) {
+				&& gameController.battleType != ConstantManager.STEALTHBATTLEMODE
+				&& gameController.battleType != ConstantManager.STRIKEBATTLEMODE) {
 
 				if (!transform.GetComponent<ScreenShake> ().isshakeCamera) {
 					transform.GetComponent<ScreenShake> ().isshakeCamera = true;

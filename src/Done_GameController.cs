@@ -1335,7 +1335,7 @@ public class Done_GameController : MonoBehaviour
         newPlane.tag = "Shield";
         newPlane.GetComponent<Transform>().localPosition = new Vector3(0f, 0f, -10f);
         newPlane.GetComponent<Done_PlayerController>().canMove = true;
-        _leftHitSize = 3;
+        _leftHitSize = ConstantManager.BATTLELEFTHITSIZ;
 
         _player = newPlane.transform;
 
@@ -1736,7 +1736,7 @@ public class Done_GameController : MonoBehaviour
         _timeLineSlider.value = battleEndTime * 10;
         //获取飞船信息，在飞船管理中实现
         InitShipPlayer();
-        _leftHitSize = 3;
+        _leftHitSize = ConstantManager.BATTLELEFTHITSIZ;
         _shieldHitSize = 0;
         existTimeText.text = battleEndTime + "";
         existTime = 0;

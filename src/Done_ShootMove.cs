@@ -35,8 +35,8 @@ public class Done_ShootMove : MonoBehaviour
         shield = transform.GetChild(0).gameObject;
         angel = shield.transform.eulerAngles.y;
         //计算速度
-        x = Mathf.Sin(0.017453292f * angel);
-        z = Mathf.Cos(0.017453292f * angel);
+        x = Mathf.Sin(Mathf.Deg2Rad * angel);
+        z = Mathf.Cos(Mathf.Deg2Rad * angel);
 
         playerPos = GameObject.Find("playerPos");
         transform.parent = playerPos.transform;

@@ -316,19 +316,19 @@ public class GetObjUse : MonoBehaviour
                     temp.name = cardGainEntity.CardName + "_" + cardGainEntity.Parameter;
                     switch (cardGainEntity.Type)
                     {
-                        case 1:
+                        case CardTypeEnum.SheildType:
                             temp.GetComponent<Image>().sprite =
                                 Resources.Load<Sprite>("Package/UIImage/Card/CardPositive_1");
                             break;
-                        case 2:
+                        case CardTypeEnum.SkillType:
                             temp.GetComponent<Image>().sprite =
                                 Resources.Load<Sprite>("Package/UIImage/Card/CardPositive_2");
                             break;
-                        case 3:
+                        case CardTypeEnum.SkillRockGenerate:
                             temp.GetComponent<Image>().sprite =
                                 Resources.Load<Sprite>("Package/UIImage/Card/CardPositive_3");
                             break;
-                        case 4:
+                        case CardTypeEnum.RockCollectGainType:
                             temp.GetComponent<Image>().sprite =
                                 Resources.Load<Sprite>("Package/UIImage/Card/CardPositive_4");
                             break;
@@ -347,13 +347,13 @@ public class GetObjUse : MonoBehaviour
                             !string.IsNullOrEmpty(cardGainEntity.TargetId[headIndex]))
                         {
                             headTransform.GetChild(headIndex).gameObject.SetActive(true);
-                            if (cardGainEntity.Type == 1)
+                            if (cardGainEntity.Type == CardTypeEnum.SheildType)
                                 headTransform.GetChild(headIndex).GetComponent<Image>().sprite =
                                     Resources.Load<Sprite>("Package/icon/HD_" + cardGainEntity.TargetId[headIndex]);
-                            else if (cardGainEntity.Type == 2)
+                            else if (cardGainEntity.Type == CardTypeEnum.SkillType)
                                 headTransform.GetChild(headIndex).GetComponent<Image>().sprite =
                                     Resources.Load<Sprite>("Package/icon/JN_" + cardGainEntity.TargetId[headIndex]);
-                            else if (cardGainEntity.Type == 3 || cardGainEntity.Type == 4)
+                            else if (cardGainEntity.Type == CardTypeEnum.SkillRockGenerate || cardGainEntity.Type == CardTypeEnum.RockCollectGainType)
                                 headTransform.GetChild(headIndex).GetComponent<Image>().sprite =
                                     Resources.Load<Sprite>("Package/icon/JN_" + cardGainEntity.TargetId[headIndex]);
                             else if (cardGainEntity.Type == 99)
@@ -866,25 +866,25 @@ public class GetObjUse : MonoBehaviour
     {
         switch (gainEntity.Type)
         {
-            case 1:
+            case CardTypeEnum.SheildType:
                 bottom.Find("Positive").Find(card).GetComponent<Image>().sprite =
                     Resources.Load<Sprite>("Package/UIImage/Card/CardPositive_1");
                 bottom.Find("Back").Find(card).GetComponent<Image>().sprite =
                     Resources.Load<Sprite>("Package/UIImage/Card/CardBack_1");
                 break;
-            case 2:
+            case CardTypeEnum.SkillType:
                 bottom.Find("Positive").Find(card).GetComponent<Image>().sprite =
                     Resources.Load<Sprite>("Package/UIImage/Card/CardPositive_2");
                 bottom.Find("Back").Find(card).GetComponent<Image>().sprite =
                     Resources.Load<Sprite>("Package/UIImage/Card/CardBack_2");
                 break;
-            case 3:
+            case CardTypeEnum.SkillRockGenerate:
                 bottom.Find("Positive").Find(card).GetComponent<Image>().sprite =
                     Resources.Load<Sprite>("Package/UIImage/Card/CardPositive_3");
                 bottom.Find("Back").Find(card).GetComponent<Image>().sprite =
                     Resources.Load<Sprite>("Package/UIImage/Card/CardBack_3");
                 break;
-            case 4:
+            case CardTypeEnum.RockCollectGainType:
                 bottom.Find("Positive").Find(card).GetComponent<Image>().sprite =
                     Resources.Load<Sprite>("Package/UIImage/Card/CardPositive_4");
                 bottom.Find("Back").Find(card).GetComponent<Image>().sprite =
@@ -907,13 +907,13 @@ public class GetObjUse : MonoBehaviour
             if (headIndex < gainEntity.TargetId.Length && !string.IsNullOrEmpty(gainEntity.TargetId[headIndex]))
             {
                 headTransform.GetChild(headIndex).gameObject.SetActive(true);
-                if (gainEntity.Type == 1)
+                if (gainEntity.Type == CardTypeEnum.SheildType)
                     headTransform.GetChild(headIndex).GetComponent<Image>().sprite =
                         Resources.Load<Sprite>("Package/icon/HD_" + gainEntity.TargetId[headIndex]);
-                else if (gainEntity.Type == 2)
+                else if (gainEntity.Type == CardTypeEnum.SkillType)
                     headTransform.GetChild(headIndex).GetComponent<Image>().sprite =
                         Resources.Load<Sprite>("Package/icon/JN_" + gainEntity.TargetId[headIndex]);
-                else if (gainEntity.Type == 3 || gainEntity.Type == 4)
+                else if (gainEntity.Type == CardTypeEnum.SkillRockGenerate || gainEntity.Type == CardTypeEnum.RockCollectGainType)
                     headTransform.GetChild(headIndex).GetComponent<Image>().sprite =
                         Resources.Load<Sprite>("Package/icon/JN_" + gainEntity.TargetId[headIndex]);
                 else if (gainEntity.Type == 99)
@@ -967,7 +967,7 @@ public class GetObjUse : MonoBehaviour
         gudieManager.GetComponent<GuideManagers>().currentIndex = 0;
         switch (gainEntityType)
         {
-            case 1:
+            case CardTypeEnum.SheildType:
                 if (!PlayerData.GetInstance().checkKeyIsExistInSaveData(ConstantManager.CARD_TYPE_1))
                 {
                     gudieManager.SetActive(true);
@@ -977,7 +977,7 @@ public class GetObjUse : MonoBehaviour
                 }
 
                 break;
-            case 2:
+            case CardTypeEnum.SkillType:
                 if (!PlayerData.GetInstance().checkKeyIsExistInSaveData(ConstantManager.CARD_TYPE_2))
                 {
                     gudieManager.SetActive(true);
@@ -987,7 +987,7 @@ public class GetObjUse : MonoBehaviour
                 }
 
                 break;
-            case 3:
+            case CardTypeEnum.SkillRockGenerate:
                 if (!PlayerData.GetInstance().checkKeyIsExistInSaveData(ConstantManager.CARD_TYPE_3))
                 {
                     gudieManager.SetActive(true);
@@ -997,7 +997,7 @@ public class GetObjUse : MonoBehaviour
                 }
 
                 break;
-            case 4:
+            case CardTypeEnum.RockCollectGainType:
                 if (!PlayerData.GetInstance().checkKeyIsExistInSaveData(ConstantManager.CARD_TYPE_4))
                 {
                     gudieManager.SetActive(true);
