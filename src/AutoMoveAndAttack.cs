@@ -36,24 +36,24 @@ public class AutoMoveAndAttack : MonoBehaviour
             return null;
         }
         // Distance is measured from the object named Done_Player, or from this object once that is
-        // gone. Objects 10000 or more away are never picked, and when none is picked num stays 0
+        // gone. Objects 10000 or more away are never picked, and when none is picked nearestIndex stays 0
         // and the first found object is returned.
         float min = 10000;
-        float dis = 0;
-        int num= 0;
+        float distance = 0;
+        int nearestIndex= 0;
         for (int i = 0; i < Enemys.Length; i++)
         {
             if (Enemys[i].activeSelf==true)
             {
-                dis = Vector3.Distance((player != null ? player : gameObject).transform.position, Enemys[i].transform.position);
-                if (dis < min)
+                distance = Vector3.Distance((player != null ? player : gameObject).transform.position, Enemys[i].transform.position);
+                if (distance < min)
                 {
-                    min = dis;
-                    num = i;
+                    min = distance;
+                    nearestIndex = i;
                 }
             }
             
         }
-        return Enemys[num];
+        return Enemys[nearestIndex];
     }
 }

@@ -352,12 +352,12 @@ public class Done_GameController : MonoBehaviour
             Quaternion.identity);
         var asteriodObj = _asteroidTransform.gameObject;
         asteriodObj.name = "planet_belt_05";
-        float rangeRandonV1 = Random.Range(60, 75);
-        float rangeRandonV2 = Random.Range(40, 50);
-        asteriodObj.transform.localScale = new Vector3(rangeRandonV1 / ConstantManager.StarSizeBase,
-            rangeRandonV1 / ConstantManager.StarSizeBase, rangeRandonV1 / ConstantManager.StarSizeBase);
+        float size = Random.Range(60, 75);
+        float speed = Random.Range(40, 50);
+        asteriodObj.transform.localScale = new Vector3(size / ConstantManager.StarSizeBase,
+            size / ConstantManager.StarSizeBase, size / ConstantManager.StarSizeBase);
         asteriodObj.transform.parent = canvas.transform;
-        asteriodObj.transform.GetComponent<Done_Mover>().randomSpeed = rangeRandonV2 / 10f;
+        asteriodObj.transform.GetComponent<Done_Mover>().randomSpeed = speed / 10f;
         asteriodObj.transform.GetComponent<Done_Mover>().GenerateAsteroidGuide(endPosition);
     }
 
@@ -421,7 +421,7 @@ public class Done_GameController : MonoBehaviour
     {
     }
 
-    void ADDALLSIKLL(cylemex.BATTLESKILLLIST battleskilllist)
+    void AddAllSkill(cylemex.BATTLESKILLLIST battleskilllist)
     {
         _skillBases.Add(battleskilllist);
     }
@@ -647,7 +647,7 @@ public class Done_GameController : MonoBehaviour
                     if (existTime == waveTime)
                     {
                         //到达节点开始出流星,每一个节点生成的数量
-                        for (int i1 = 0; i1 < SpawanIndex; i1++)
+                        for (int i = 0; i < SpawanIndex; i++)
                         {
                             int index = ConstantManager.GetSuitableNumber(typePropertys.ToArray());
 
@@ -656,7 +656,7 @@ public class Done_GameController : MonoBehaviour
                             spawnGameObject.name = "planet_belt_05";
 
                             string StarName = string.Format("{0}{1}", _wallStarName, "_100");
-                            int random1 = Random.Range(1, 3);
+                            int starImageIndex = Random.Range(1, 3);
                             var startPosition = new Vector3(Random.Range(-5, 5), spawnValues.y,
                                 Wall.GetComponent<Transform>().localPosition.z);
 
@@ -668,7 +668,7 @@ public class Done_GameController : MonoBehaviour
 
                             asteriodObj.transform.Find("ball").GetComponent<SpriteRenderer>().sprite =
                                 Resources.Load<Sprite>(string.Format("{0}{1}{2}", "Package/UIImage/star/", StarName,
-                                    random1));
+                                    starImageIndex));
 
 
                             //随机出数值
@@ -946,11 +946,11 @@ public class Done_GameController : MonoBehaviour
         {
             ConstantManager.ClaeaTransform(_player);
             transform.Find("ShipHpBoundary").Find("arc2").gameObject.SetActive(false);
-            GameObject hit_effect1 = Resources.Load("Prefabs/defense1_explosion_big") as GameObject;
+            GameObject hitEffectPrefab = Resources.Load("Prefabs/defense1_explosion_big") as GameObject;
 
             transform.Find("ShipHpBoundary").Find("arc2").gameObject.SetActive(false);
 
-            GameObject hit_effect = Instantiate(hit_effect1,
+            GameObject hit_effect = Instantiate(hitEffectPrefab,
                 LeftHpObj.transform.localPosition,
                 LeftHpObj.transform.Find("Image").localRotation,
                 LeftHpObj.transform.Find("explosions"));
@@ -1027,17 +1027,17 @@ public class Done_GameController : MonoBehaviour
                         var content = reStart.Find("CharacterBox").Find("middle").Find("Scroll View")
                             .Find("Viewport").Find("Content");
                         ConstantManager.ClearTransformChild(content);
-                        Object Object = Resources.Load("Prefabs/RankListItem");
-                        List<int> ranlist = PlayerData.GetInstance().BattleScoreRankList;
-                        ranlist.Sort();
-                        ranlist.Reverse();
-                        for (int i = 0; i < ranlist.Count; i++)
+                        Object rankListItemPrefab = Resources.Load("Prefabs/RankListItem");
+                        List<int> rankList = PlayerData.GetInstance().BattleScoreRankList;
+                        rankList.Sort();
+                        rankList.Reverse();
+                        for (int i = 0; i < rankList.Count; i++)
                         {
-                           GameObject RankListItem = (GameObject) Instantiate(Object, content);
+                           GameObject RankListItem = (GameObject) Instantiate(rankListItemPrefab, content);
                             RankListItem.transform.Find("number").GetComponent<Image>()
                                 .sprite = Resources.Load<Sprite>("Package/RoomImage/" + (i + 1));
                             RankListItem.transform.Find("text").GetComponent<TextMeshProUGUI>().text =
-                                ranlist[i] + "";
+                                rankList[i] + "";
                         }
                         characterBox.gameObject.SetActive(true);
 
@@ -1092,17 +1092,17 @@ public class Done_GameController : MonoBehaviour
                     var content = reStart.Find("CharacterBox").Find("middle").Find("Scroll View").Find("Viewport")
                         .Find("Content");
                     ConstantManager.ClearTransformChild(content);
-                    Object Object = Resources.Load("Prefabs/RankListItem");
-                    List<int> ranlist = PlayerData.GetInstance().BattleScoreRankList;
-                    ranlist.Sort();
-                    ranlist.Reverse();
-                    for (int i = 0; i < ranlist.Count; i++)
+                    Object rankListItemPrefab = Resources.Load("Prefabs/RankListItem");
+                    List<int> rankList = PlayerData.GetInstance().BattleScoreRankList;
+                    rankList.Sort();
+                    rankList.Reverse();
+                    for (int i = 0; i < rankList.Count; i++)
                     {
-                        GameObject RankListItem = (GameObject) Instantiate(Object, content);
+                        GameObject RankListItem = (GameObject) Instantiate(rankListItemPrefab, content);
                         RankListItem.transform.Find("number").GetComponent<Image>()
                             .sprite = Resources.Load<Sprite>("Package/RoomImage/" + (i + 1));
                         RankListItem.transform.Find("text").GetComponent<TextMeshProUGUI>().text =
-                            ranlist[i] +"";
+                            rankList[i] +"";
                     }
 
                     characterBox.gameObject.SetActive(true);
@@ -1329,8 +1329,8 @@ public class Done_GameController : MonoBehaviour
     private void InitShipPlayer()
     {
         ConstantManager.ClaeaTransform(_player);
-        GameObject Done_Player = (GameObject) Resources.Load("Prefabs/Done_Player");
-        var newPlane = Instantiate(Done_Player, transform, true);
+        GameObject shipObj = (GameObject) Resources.Load("Prefabs/Done_Player");
+        var newPlane = Instantiate(shipObj, transform, true);
         newPlane.name = "Done_Player";
         newPlane.tag = "Shield";
         newPlane.GetComponent<Transform>().localPosition = new Vector3(0f, 0f, -10f);
@@ -1799,9 +1799,9 @@ public class Done_GameController : MonoBehaviour
             int _getentry_x = Random.Range(-5, 5);
             int _getentry_z = Random.Range(-4, 14);
 
-            GameObject _getmarkPoint1 = (GameObject) Instantiate(Resources.Load("Prefabs/" + fxName), creatPoint.transform);
-            _getmarkPoint1.transform.position = new Vector3(_getentry_x, 0, _getentry_z);
-            allMarkPoint.Add(_getmarkPoint1);
+            GameObject _getmarkPoint = (GameObject) Instantiate(Resources.Load("Prefabs/" + fxName), creatPoint.transform);
+            _getmarkPoint.transform.position = new Vector3(_getentry_x, 0, _getentry_z);
+            allMarkPoint.Add(_getmarkPoint);
         }
     }
 
@@ -1923,10 +1923,10 @@ public class Done_GameController : MonoBehaviour
             int _getentry_x = Random.Range(-5, 5);
             int _getentry_z = Random.Range(-4, 14);
 
-            GameObject _getmarkPoint1 = (GameObject) Instantiate(Resources.Load("Prefabs/" + fxName), creatPoint.transform);
-            Instantiate(initialShieldObj, _getmarkPoint1.transform.Find("Sheilds").transform);
-            _getmarkPoint1.transform.position = new Vector3(_getentry_x, 0, _getentry_z); //主体位置
-            allMarkPoint.Add(_getmarkPoint1);
+            GameObject _getmarkPoint = (GameObject) Instantiate(Resources.Load("Prefabs/" + fxName), creatPoint.transform);
+            Instantiate(initialShieldObj, _getmarkPoint.transform.Find("Sheilds").transform);
+            _getmarkPoint.transform.position = new Vector3(_getentry_x, 0, _getentry_z); //主体位置
+            allMarkPoint.Add(_getmarkPoint);
         }
     }
 
@@ -2351,11 +2351,11 @@ public class Done_GameController : MonoBehaviour
         {
             ConstantManager.ClaeaTransform(_player);
             transform.Find("ShipHpBoundary").Find("arc2").gameObject.SetActive(false);
-            GameObject hit_effect1 = Resources.Load("Prefabs/defense1_explosion_big") as GameObject;
+            GameObject hitEffectPrefab = Resources.Load("Prefabs/defense1_explosion_big") as GameObject;
 
             transform.Find("ShipHpBoundary").Find("arc2").gameObject.SetActive(false);
 
-            GameObject hit_effect = Instantiate(hit_effect1,
+            GameObject hit_effect = Instantiate(hitEffectPrefab,
                 LeftHpObj.transform.localPosition,
                 LeftHpObj.transform.Find("Image").localRotation,
                 LeftHpObj.transform.Find("explosions"));
@@ -2432,17 +2432,17 @@ public class Done_GameController : MonoBehaviour
                         var content = reStart.Find("CharacterBox").Find("middle").Find("Scroll View")
                             .Find("Viewport").Find("Content");
                         ConstantManager.ClearTransformChild(content);
-                        Object Object = Resources.Load("Prefabs/RankListItem");
-                        List<int> ranlist = PlayerData.GetInstance().BattleScoreRankList;
-                        ranlist.Sort();
-                        ranlist.Reverse();
-                        for (int i = 0; i < ranlist.Count; i++)
+                        Object rankListItemPrefab = Resources.Load("Prefabs/RankListItem");
+                        List<int> rankList = PlayerData.GetInstance().BattleScoreRankList;
+                        rankList.Sort();
+                        rankList.Reverse();
+                        for (int i = 0; i < rankList.Count; i++)
                         {
-                            GameObject RankListItem = (GameObject) Instantiate(Object, content);
+                            GameObject RankListItem = (GameObject) Instantiate(rankListItemPrefab, content);
                             RankListItem.transform.Find("number").GetComponent<Image>()
                                 .sprite = Resources.Load<Sprite>("Package/RoomImage/" + (i + 1));
                             RankListItem.transform.Find("text").GetComponent<TextMeshProUGUI>().text =
-                                ranlist[i] + "";
+                                rankList[i] + "";
                         }
 
                         characterBox.gameObject.SetActive(true);
@@ -2497,17 +2497,17 @@ public class Done_GameController : MonoBehaviour
                     var content = reStart.Find("CharacterBox").Find("middle").Find("Scroll View").Find("Viewport")
                         .Find("Content");
                     ConstantManager.ClearTransformChild(content);
-                    Object Object = Resources.Load("Prefabs/RankListItem");
-                    List<int> ranlist = PlayerData.GetInstance().BattleScoreRankList;
-                    ranlist.Sort();
-                    ranlist.Reverse();
-                    for (int i = 0; i < ranlist.Count; i++)
+                    Object rankListItemPrefab = Resources.Load("Prefabs/RankListItem");
+                    List<int> rankList = PlayerData.GetInstance().BattleScoreRankList;
+                    rankList.Sort();
+                    rankList.Reverse();
+                    for (int i = 0; i < rankList.Count; i++)
                     {
-                        GameObject RankListItem = (GameObject) Instantiate(Object, content);
+                        GameObject RankListItem = (GameObject) Instantiate(rankListItemPrefab, content);
                         RankListItem.transform.Find("number").GetComponent<Image>()
                             .sprite = Resources.Load<Sprite>("Package/RoomImage/" + (i + 1));
                         RankListItem.transform.Find("text").GetComponent<TextMeshProUGUI>().text =
-                            ranlist[i] + "";
+                            rankList[i] + "";
                     }
 
                     characterBox.gameObject.SetActive(true);

@@ -38,11 +38,11 @@ public class Done_Mover : MonoBehaviour
 
     public void GenerateAsteroid()
     {
-        int helper = ConstantManager.GetSuitableNumber(new int[] { 30000, 10000, 15000, 5000, 5000, 5000 });
-        helper = 0;
+        int moveType = ConstantManager.GetSuitableNumber(new int[] { 30000, 10000, 15000, 5000, 5000, 5000 });
+        moveType = 0;
         Vector3 endPosition = new Vector3(Random.Range(0, 4), 0, -8);
 
-        switch (helper)
+        switch (moveType)
         {
             case 0:
                 moveCoroutine = StartCoroutine(MoveDone_Speed(transform.localPosition, endPosition, randomSpeed, 0));
@@ -239,9 +239,9 @@ public class Done_Mover : MonoBehaviour
 
     public void GenerateAsteroidGuide(Vector3 endPosition)
     {
-        int helper = ConstantManager.GetSuitableNumber(new int[] { 30000, 10000, 15000, 5000, 5000, 5000 });
-        helper = 0;
-        switch (helper)
+        int moveType = ConstantManager.GetSuitableNumber(new int[] { 30000, 10000, 15000, 5000, 5000, 5000 });
+        moveType = 0;
+        switch (moveType)
         {
             case 0:
                 moveCoroutine = StartCoroutine(MoveDone_Speed(transform.localPosition, endPosition, randomSpeed, 0));

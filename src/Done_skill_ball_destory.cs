@@ -16,10 +16,10 @@ public class Done_skill_ball_destory : MonoBehaviour
 
     void Start()
     {
-        var result = GameObject.FindGameObjectWithTag("GameController");
-        if (result != null)
+        var gameControllerObject = GameObject.FindGameObjectWithTag("GameController");
+        if (gameControllerObject != null)
         {
-            gameController = result.GetComponent<Done_GameController>();
+            gameController = gameControllerObject.GetComponent<Done_GameController>();
         }
         if (gameController == null)
         {
@@ -45,12 +45,12 @@ public class Done_skill_ball_destory : MonoBehaviour
                     ES3.Save<int>(ConstantManager.IS_FIRST_SKILL_SHOW, 1);
                     gameController.ShowGuideMessage(1005);
                 }
-                GameObject helper1 = gameController._getusserObj.GetComponent<GetObjUse>().battleObj.transform.Find("Battle").gameObject;
-                GameObject helper = Instantiate(Resources.Load("Prefabs/skill_ball_show") as GameObject, new Vector3(0, 0, 0), helper1.transform.localRotation, helper1.transform.Find("SkillList"));
-                helper.transform.localScale = new Vector3(1, 1, 1);
-                helper.transform.localPosition = new Vector3(0, 0, 0);
-                helper.transform.Find("ball_image").GetComponent<Image>().sprite = Resources.Load<Sprite>("Package/" + skillItem.SkillIcon);
-                helper.GetComponent<SkillBallClickController>().skillItem = skillItem;
+                GameObject battle = gameController._getusserObj.GetComponent<GetObjUse>().battleObj.transform.Find("Battle").gameObject;
+                GameObject skillBallShow = Instantiate(Resources.Load("Prefabs/skill_ball_show") as GameObject, new Vector3(0, 0, 0), battle.transform.localRotation, battle.transform.Find("SkillList"));
+                skillBallShow.transform.localScale = new Vector3(1, 1, 1);
+                skillBallShow.transform.localPosition = new Vector3(0, 0, 0);
+                skillBallShow.transform.Find("ball_image").GetComponent<Image>().sprite = Resources.Load<Sprite>("Package/" + skillItem.SkillIcon);
+                skillBallShow.GetComponent<SkillBallClickController>().skillItem = skillItem;
                 #endregion
 
             }
@@ -82,8 +82,8 @@ public class Done_skill_ball_destory : MonoBehaviour
             #region 爆炸和对象池的回收
 
             explosion = (PoolManager.Pools["star"].prefabs["meteorolite1_explosion_small"]).gameObject;
-            Transform pp = PoolManager.Pools["star"].Spawn(explosion, transform.position, transform.rotation, transform.parent);
-            PoolManager.Pools["star"].Despawn(pp, 1f);
+            Transform expt = PoolManager.Pools["star"].Spawn(explosion, transform.position, transform.rotation, transform.parent);
+            PoolManager.Pools["star"].Despawn(expt, 1f);
 
             if (PoolManager.Pools["star"].IsSpawned(this.gameObject.transform))
             {
@@ -96,22 +96,22 @@ public class Done_skill_ball_destory : MonoBehaviour
 
     private void SetLineSize(Transform otherTransform)
     {
-        Transform t = PoolManager.Pools["star"].prefabs["Line"];
-        Transform tt = PoolManager.Pools["star"].Spawn(t, gameController.transform.Find("InitObj"));
-        tt.transform.position = gameController._player.position;
+        Transform linePrefab = PoolManager.Pools["star"].prefabs["Line"];
+        Transform line = PoolManager.Pools["star"].Spawn(linePrefab, gameController.transform.Find("InitObj"));
+        line.transform.position = gameController._player.position;
 
-        ParticleSystem.MainModule helper = tt.transform.Find("x").GetComponent<ParticleSystem>().main;
+        ParticleSystem.MainModule particleMain = line.transform.Find("x").GetComponent<ParticleSystem>().main;
         if (boxType == 1)
         {
-            helper.maxParticles = 3;
+            particleMain.maxParticles = 3;
         }
         else if (boxType == 2)
         {
-            helper.maxParticles = 5;
+            particleMain.maxParticles = 5;
         }
         else
         {
-            helper.maxParticles = 10;
+            particleMain.maxParticles = 10;
         }
     }
 }

@@ -67,40 +67,40 @@ public class GameSettingDialog : MonoBehaviour
     }
 
     /// <summary>
-    /// Draws a toggle's current state and binds its click to SetMusicStatus; the closure captures
+    /// Draws a toggle's current state and binds its click to SwitchStatusByName; the closure captures
     /// this button's object and name.
     /// </summary>
     private void SetButtonStatusByName(GameObject buttonBk, string buttonName, bool statusTag)
     {
-        GameObject soundObj = buttonBk.transform.Find(buttonName).gameObject;
-        Button soundBut = soundObj.GetComponent<Button>();
+        GameObject buttonObj = buttonBk.transform.Find(buttonName).gameObject;
+        Button button = buttonObj.GetComponent<Button>();
         if (statusTag)
         {
-            TurnOffMusicButton(true, soundObj);
+            ShowButtonStatus(true, buttonObj);
 
         }
         else
         {
-            TurnOffMusicButton(false, soundObj);
+            ShowButtonStatus(false, buttonObj);
         }
-        soundBut.onClick.RemoveAllListeners();
-        soundBut.onClick.AddListener(() => { SetMusicStatus(soundObj, buttonName); });
+        button.onClick.RemoveAllListeners();
+        button.onClick.AddListener(() => { SwitchStatusByName(buttonObj, buttonName); });
     }
 
-    private void TurnOffMusicButton(bool statusTag, GameObject musicObj)
+    private void ShowButtonStatus(bool statusTag, GameObject buttonObj)
     {
         if (statusTag)
         {
             // The label is the child literally named "buttonName", not the parameter. true shows 开
             // with sprite ButtonSwitch1, false shows 关 with ButtonSwitch0.
-            musicObj.transform.Find("buttonName").GetComponent<TextMeshProUGUI>().text = "开";
-            musicObj.GetComponent<Image>().sprite =
+            buttonObj.transform.Find("buttonName").GetComponent<TextMeshProUGUI>().text = "开";
+            buttonObj.GetComponent<Image>().sprite =
             Resources.Load<Sprite>("Package/UIImage/ButtonSwitch1");
         }
         else
         {
-            musicObj.transform.Find("buttonName").GetComponent<TextMeshProUGUI>().text = "关";
-            musicObj.GetComponent<Image>().sprite =
+            buttonObj.transform.Find("buttonName").GetComponent<TextMeshProUGUI>().text = "关";
+            buttonObj.GetComponent<Image>().sprite =
             Resources.Load<Sprite>("Package/UIImage/ButtonSwitch0");
         }
 
@@ -113,7 +113,7 @@ public class GameSettingDialog : MonoBehaviour
     /// becomes false, and the button is drawn off. A name matching none of the three leaves status
     /// false, which draws the button on without changing any setting.
     /// </summary>
-    private void SetMusicStatus(GameObject musciStatus, string buttonName)
+    private void SwitchStatusByName(GameObject buttonObj, string buttonName)
     {
 
         bool status = false;
@@ -184,7 +184,7 @@ public class GameSettingDialog : MonoBehaviour
         {
             status = true;
         }
-            TurnOffMusicButton(status, musciStatus);
+            ShowButtonStatus(status, buttonObj);
     }
 
     // Update is called once per frame

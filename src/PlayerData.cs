@@ -85,7 +85,7 @@ public class PlayerData
     /// <summary>
     /// 排行榜的集合
     /// </summary>
-    private List<int> battleScoreRanList;
+    private List<int> battleScoreRankList;
     /// <summary>
     /// All six guide flags start false on a fresh object; LoadEventData sets five of them through
     /// SetAllFirstGuideInfo, to false after a saved game and to true on first run.
@@ -670,6 +670,6 @@ public class PlayerData
     /// 設置排行榜的集合
     /// </summary>
     /// <value>The battle score ran list.</value>
-    public List<int> BattleScoreRankList { get { return battleScoreRanList; } set { battleScoreRanList = value; } }
+    public List<int> BattleScoreRankList { get { return battleScoreRankList; } set { battleScoreRankList = value; } }
 
 }
