@@ -105,7 +105,7 @@ public static class ConstantManager
     /// Destroys the whole GameObject that owns the transform, not just its children; a null
     /// argument is ignored.
     /// </summary>
-    public static void ClaeaTransform(Transform transform)
+    public static void ClearTransform(Transform transform)
     {
         if (transform != null)
         {

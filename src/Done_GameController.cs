@@ -265,7 +265,7 @@ public class Done_GameController : MonoBehaviour
             LeftHpObj.gameObject.SetActive(true);
 
 
-            ConstantManager.ClaeaTransform(this.transform.Find("tray"));
+            ConstantManager.ClearTransform(this.transform.Find("tray"));
 
             GameObject tray = (GameObject) Instantiate(Resources.Load("Prefabs/tray2"), this.transform);
             tray.name = "tray";
@@ -287,7 +287,7 @@ public class Done_GameController : MonoBehaviour
             LeftHpObj.gameObject.SetActive(true);
 
 
-            ConstantManager.ClaeaTransform(this.transform.Find("tray"));
+            ConstantManager.ClearTransform(this.transform.Find("tray"));
 
             GameObject tray = (GameObject) Instantiate(Resources.Load("Prefabs/tray1"), this.transform);
             tray.name = "tray";
@@ -944,7 +944,7 @@ public class Done_GameController : MonoBehaviour
             hit_effect.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
         }).OnComplete(() =>
         {
-            ConstantManager.ClaeaTransform(_player);
+            ConstantManager.ClearTransform(_player);
             transform.Find("ShipHpBoundary").Find("arc2").gameObject.SetActive(false);
             GameObject hitEffectPrefab = Resources.Load("Prefabs/defense1_explosion_big") as GameObject;
 
@@ -1205,7 +1205,7 @@ public class Done_GameController : MonoBehaviour
 
                 PlayerData.GetInstance().SingleGameScore = null;
                 ES3.DeleteKey(ConstantManager.CURRENTSCORE);
-                ConstantManager.ClaeaTransform(_player);
+                ConstantManager.ClearTransform(_player);
                 canChangeSpeed = 1f;
                 isGameDOne = true;
                 continueTag = false;
@@ -1328,7 +1328,7 @@ public class Done_GameController : MonoBehaviour
 
     private void InitShipPlayer()
     {
-        ConstantManager.ClaeaTransform(_player);
+        ConstantManager.ClearTransform(_player);
         GameObject shipObj = (GameObject) Resources.Load("Prefabs/Done_Player");
         var newPlane = Instantiate(shipObj, transform, true);
         newPlane.name = "Done_Player";
@@ -1678,7 +1678,7 @@ public class Done_GameController : MonoBehaviour
         switch (type)
         {
             case 0: //extraObjTag
-                ConstantManager.ClaeaTransform(skillOjb);
+                ConstantManager.ClearTransform(skillOjb);
                 break;
             case 1: //buffTag
                 skillOjb.GetComponentInChildren<Done_Rotation>().speed = ConstantManager.SheildSpeed;
@@ -2176,7 +2176,7 @@ public class Done_GameController : MonoBehaviour
         LeftHpObj.gameObject.SetActive(true);
 
 
-        ConstantManager.ClaeaTransform(this.transform.Find("tray"));
+        ConstantManager.ClearTransform(this.transform.Find("tray"));
 
         GameObject tray = (GameObject) Instantiate(Resources.Load("Prefabs/tray1"), this.transform);
         tray.name = "tray";
@@ -2349,7 +2349,7 @@ public class Done_GameController : MonoBehaviour
             hit_effect.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
         }).OnComplete(() =>
         {
-            ConstantManager.ClaeaTransform(_player);
+            ConstantManager.ClearTransform(_player);
             transform.Find("ShipHpBoundary").Find("arc2").gameObject.SetActive(false);
             GameObject hitEffectPrefab = Resources.Load("Prefabs/defense1_explosion_big") as GameObject;
 

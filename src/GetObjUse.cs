@@ -216,7 +216,7 @@ public class GetObjUse : MonoBehaviour
 
 
         if (shipshowObj.transform.Find("Done_Player") != null)
-            ConstantManager.ClaeaTransform(shipshow.transform.Find("Done_Player"));
+            ConstantManager.ClearTransform(shipshow.transform.Find("Done_Player"));
 
         var shipObj = Resources.Load("Prefabs/Done_Player");
 
