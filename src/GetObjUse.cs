@@ -353,7 +353,8 @@ public class GetObjUse : MonoBehaviour
                             else if (cardGainEntity.Type == CardTypeEnum.SkillType)
                                 headTransform.GetChild(headIndex).GetComponent<Image>().sprite =
                                     Resources.Load<Sprite>("Package/icon/JN_" + cardGainEntity.TargetId[headIndex]);
-                            else if (cardGainEntity.Type == CardTypeEnum.SkillRockGenerate || cardGainEntity.Type == CardTypeEnum.RockCollectGainType)
+                            else if (cardGainEntity.Type == CardTypeEnum.SkillRockGenerate ||
+                                     cardGainEntity.Type == CardTypeEnum.RockCollectGainType)
                                 headTransform.GetChild(headIndex).GetComponent<Image>().sprite =
                                     Resources.Load<Sprite>("Package/icon/JN_" + cardGainEntity.TargetId[headIndex]);
                             else if (cardGainEntity.Type == 99)
@@ -913,7 +914,8 @@ public class GetObjUse : MonoBehaviour
                 else if (gainEntity.Type == CardTypeEnum.SkillType)
                     headTransform.GetChild(headIndex).GetComponent<Image>().sprite =
                         Resources.Load<Sprite>("Package/icon/JN_" + gainEntity.TargetId[headIndex]);
-                else if (gainEntity.Type == CardTypeEnum.SkillRockGenerate || gainEntity.Type == CardTypeEnum.RockCollectGainType)
+                else if (gainEntity.Type == CardTypeEnum.SkillRockGenerate ||
+                         gainEntity.Type == CardTypeEnum.RockCollectGainType)
                     headTransform.GetChild(headIndex).GetComponent<Image>().sprite =
                         Resources.Load<Sprite>("Package/icon/JN_" + gainEntity.TargetId[headIndex]);
                 else if (gainEntity.Type == 99)

@@ -320,12 +320,6 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>Tweens here are always killed once complete.</summary>
-        public static T SetAutoKill<T>(this T t) where T : Tween
-        {
-            return t;
-        }
-
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {
             t.onComplete = action;
